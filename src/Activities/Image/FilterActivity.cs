@@ -1,0 +1,87 @@
+using System;
+using System.Text;
+using BelveNex.Plugins.OCR.Actions;
+using BelveNex.Plugins.OCR.Binders.Image;
+using R = BelveNex.Resources.Plugins.OCR.R;
+
+namespace BelveNex.Plugins.OCR.Activities.Image
+{
+    /// <summary>
+    /// Activity class for Filter activity
+    /// </summary>
+    [ActivityMetadata(ResourceClass = typeof(R), LabelResource = "ActivityLabelImageFilter", TitleResource = "ActivityTitleImageFilter", HelpId = 1003205,
+        CategoryResource = "CategoryFilter", KeywordsResource = "KeywordsImageFilter")]
+    [Activity(BelongsTo = typeof(BelveNex.Plugins.OCR.Actions.ImageAction), BinderType = typeof(FilterBinder), Id = "filter" )]
+    public class FilterActivity : ActivityInfo
+    {
+        /// <summary>
+        /// Describes the Filter activity. This will be displayed in the Project screen
+        /// </summary>
+        /// <param name="args"><see cref="DescribeStepArgs"/> args instance.</param>
+        public override void DescribeStep(DescribeStepArgs args)
+        {
+            StringBuilder builder = args.Builder;
+            FilterBinder binder = (FilterBinder)args.Binder;
+            builder.AppendFormat(string.Format(R.ActivityFilter, binder.FilterType.ToString(), binder.SourceImage, binder.DestinationImage));
+            if (binder.FilterType == FilterType.Invert)
+            {
+                if (binder.InvertAlpha)
+                {
+                    builder.AppendFormat(string.Format(R.ActivityFilterInvertAlpha));
+                }
+            }
+            builder.AppendFormat(GetFileOptionsVisualDescription(binder));
+            builder.AppendFormat(binder.AttributesBinder.GetVisualDescription());
+        }
+
+        private string GetFileOptionsVisualDescription(FilterBinder binder)
+        {
+            StringBuilder retVal = new StringBuilder();
+            if (binder.IncludeSubFolders)
+            {
+                retVal.Append(BelveNex.Resources.Plugins.Common.R.IncludeSubFolder);
+                if (binder.PreserveFolderStructure)
+                {
+                    retVal.Append(BelveNex.Resources.Plugins.Common.R.PreserverFolder);
+                }
+            }
+            if (binder.OverwriteIfExist)
+            {
+                retVal.Append(BelveNex.Resources.Plugins.Common.R.Overwrite);
+                if (binder.OverwriteIfAtDestination)
+                {
+                    retVal.Append(BelveNex.Resources.Plugins.Common.R.OnlyIfExistAtDest);
+                }
+                if (binder.OverwriteNewer)
+                {
+                    retVal.Append(BelveNex.Resources.Plugins.Common.R.OnlyIfNew);
+                }
+                if (binder.OverwriteReadOnly)
+                {
+                    retVal.Append(BelveNex.Resources.Plugins.Common.R.OverwriteReadOnly);
+                }
+                if (binder.OverwriteHidden)
+                {
+                    retVal.Append(BelveNex.Resources.Plugins.Common.R.OnlyIfHidden);
+                }
+            }
+            if (binder.ResetArchiveFlag)
+            {
+                retVal.Append(BelveNex.Resources.Plugins.Common.R.ResetArchieve);
+            }
+            if (!String.IsNullOrEmpty(binder.ExcludeMask))
+            {
+                retVal.Append(String.Format(BelveNex.Resources.Plugins.Common.R.ExcludeMask, binder.ExcludeMask));
+            }
+            if (binder.HasIfNewerThan)
+            {
+                retVal.Append(String.Format(BelveNex.Resources.Plugins.Common.R.OnlyIfNewerThan, binder.IfNewerThan.GetVisualDescription()));
+            }
+            if (binder.HasIfOlderThan)
+            {
+                retVal.Append(String.Format(BelveNex.Resources.Plugins.Common.R.OnlyIfOlderThan, binder.IfOlderThan.GetVisualDescription()));
+            }
+            return retVal.ToString();
+        }
+    }
+}

@@ -1,0 +1,711 @@
+using BelveNex.Plugins.OCR.Actions;
+using BelveNex.Utilities.v11;
+using System;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Linq;
+
+namespace BelveNex.Plugins.OCR.ImageClient
+{
+    public class ImageClient
+   {
+        public static void ResizeImage(string OriginalImagePath, string NewImagePath, int Width, int Height)
+        {
+            Size newsize = new Size(Width, Height);
+
+            using (Image origImage = Image.FromFile(OriginalImagePath))
+            {
+                PixelFormat format = origImage.PixelFormat;
+                if (format.ToString().Contains("Indexed")) format = PixelFormat.Format24bppRgb;
+
+                ExifOrientations orientation = ImageManager.GetImageOrientation(origImage);
+                ImageManager.OrientImage(origImage);
+                bool swappingSize = ImageManager.IsSizeSwappingOnOrient(orientation);
+                if (swappingSize)
+                {
+                    newsize.Width = Height;
+                    newsize.Height = Width;
+                }
+
+                using (Bitmap newbitmap = new Bitmap(newsize.Width, newsize.Height, format))
+                {
+                    using (Graphics newgraphics = Graphics.FromImage(newbitmap))
+                    {
+                        newgraphics.SmoothingMode = SmoothingMode.AntiAlias;
+                        newgraphics.InterpolationMode = InterpolationMode.HighQualityBicubic;
+                        newgraphics.PixelOffsetMode = PixelOffsetMode.HighQuality;
+                        newgraphics.DrawImage(origImage, new Rectangle(new Point(0, 0), newsize));
+                        newbitmap.Save(NewImagePath, origImage.RawFormat);
+                    }
+                }
+            }
+        }
+
+        public static Bitmap RotateImgDeskew(Bitmap bmp, float angle)
+        {
+            Color bkColor = Color.White;
+            int w = bmp.Width;
+            int h = bmp.Height;
+
+            PixelFormat fmt = PixelFormat.Undefined;
+
+            if (bkColor == Color.White)
+            {
+                fmt = PixelFormat.Format32bppArgb;
+            }
+            else
+            {
+                fmt = bmp.PixelFormat;
+            }
+
+            //create Image object to hold new image size
+            Bitmap tmp = new Bitmap(w, h, fmt);
+            Graphics g = Graphics.FromImage(tmp);
+            g.Clear(bkColor);
+            //copy the source bitmap with 1 pixel for width/height
+            g.DrawImageUnscaled(bmp, 1, 1);
+            g.Dispose();
+
+            //Create a GraphicsPath to calculate bounding to transform only once, just to keep original size
+            GraphicsPath path = new GraphicsPath();
+
+            path.AddRectangle(new RectangleF(0f, 0f, w, h));
+            Matrix mtrx = new Matrix();
+            mtrx.Rotate(angle);
+            RectangleF rct = path.GetBounds(mtrx);
+
+            //prepare the final image after rotation
+            Bitmap newimage = new Bitmap(Convert.ToInt32(rct.Width), Convert.ToInt32(rct.Height), fmt);
+            g = Graphics.FromImage(newimage);
+            g.Clear(bkColor);
+
+            g.TranslateTransform(-rct.X, -rct.Y);
+            g.RotateTransform(angle);
+
+            //draw the source image rotated in the final image
+            g.InterpolationMode = InterpolationMode.HighQualityBilinear;
+            g.DrawImageUnscaled(tmp, 0, 0);
+            g.Dispose();
+            tmp.Dispose();
+
+            return newimage;
+        }
+        public static Bitmap RotateImg(Bitmap bmp, float angle)
+        {
+            Color bkColor = Color.Transparent;
+            int w = bmp.Width;
+            int h = bmp.Height;
+
+            PixelFormat fmt = PixelFormat.Undefined;
+      
+            if (bkColor == Color.Transparent)
+            {
+                fmt = PixelFormat.Format32bppArgb;
+            }
+            else
+            {
+                fmt = bmp.PixelFormat;
+            }
+
+            //create Image object to hold new image size
+            Bitmap tmp = new Bitmap(w, h, fmt);
+            Graphics g = Graphics.FromImage(tmp);
+            g.Clear(bkColor);
+            //copy the source bitmap with 1 pixel for width/height
+            g.DrawImageUnscaled(bmp, 1, 1);
+            g.Dispose();
+
+            //Create a GraphicsPath to calculate bounding to transform only once, just to keep original size
+            GraphicsPath path = new GraphicsPath();
+
+            path.AddRectangle(new RectangleF(0f, 0f, w, h));
+            Matrix mtrx = new Matrix();
+            mtrx.Rotate(angle);
+            RectangleF rct = path.GetBounds(mtrx);
+
+            //prepare the final image after rotation
+            Bitmap newimage = new Bitmap(Convert.ToInt32(rct.Width), Convert.ToInt32(rct.Height), fmt);
+            g = Graphics.FromImage(newimage);
+            g.Clear(bkColor);
+
+            g.TranslateTransform(-rct.X, -rct.Y);
+            g.RotateTransform(angle);
+
+            //draw the source image rotated in the final image
+            g.InterpolationMode = InterpolationMode.HighQualityBilinear;
+            g.DrawImageUnscaled(tmp, 0, 0);
+            g.Dispose();
+            tmp.Dispose();
+
+            return newimage;
+        }
+
+        public static Bitmap RotateImageHorizontal(Bitmap img)
+        {
+             img.RotateFlip(RotateFlipType.RotateNoneFlipX);
+            return img;
+        }
+
+        public static Bitmap RotateImageVertical(Bitmap img)
+        {
+            img.RotateFlip(RotateFlipType.Rotate180FlipX);
+            return img;
+        }
+
+        public static Bitmap RotateImageNinty(Bitmap img)
+        {
+            img.RotateFlip(RotateFlipType.Rotate90FlipNone);
+            return img;
+        }
+        public static Bitmap RotateImageOneEighty(Bitmap img)
+        {
+            img.RotateFlip(RotateFlipType.Rotate180FlipNone);
+            return img;
+        }
+        public static Bitmap RotateImageTwoSeventy(Bitmap img)
+        {
+            img.RotateFlip(RotateFlipType.Rotate270FlipNone);
+            return img;
+        }
+
+        public static Bitmap Crop(Bitmap img, int xPosition, int yPosition, int width, int height)
+        {
+            Bitmap orig = (Bitmap)img;
+            Bitmap bmp = (Bitmap)orig.Clone();
+             if ((xPosition + width) > img.Width) width = img.Width - xPosition;
+             if ((yPosition + height) > img.Height) height = img.Height - yPosition;
+             Rectangle rect = new Rectangle(xPosition, yPosition, width, height);
+             img = bmp.Clone(rect, bmp.PixelFormat);
+            orig.Dispose();
+            bmp.Dispose();
+            return (Bitmap)img;
+        }
+
+        public static Bitmap MergeTwoImagesVertical(Image firstImage, Image secondImage)
+        {
+            if (firstImage == null)
+            {
+                throw new ArgumentNullException("firstImage");
+            }
+             if (secondImage == null)
+            {
+               throw new ArgumentNullException("secondImage");
+            }
+
+            int resultImageWidth = firstImage.Width > secondImage.Width
+                ? firstImage.Width
+                : secondImage.Width;
+            int resultImageHeight = firstImage.Height + secondImage.Height + 1;
+            Bitmap resultImage = new Bitmap(resultImageWidth, resultImageHeight, PixelFormat.Format32bppArgb);
+
+            using (Graphics g = Graphics.FromImage(resultImage))
+            {
+                g.DrawImage(firstImage,
+                    new Rectangle(new Point(), firstImage.Size),
+                    new Rectangle(new Point(), firstImage.Size),
+                    GraphicsUnit.Pixel);
+                g.DrawImage(secondImage,
+                    new Rectangle(new Point(0, firstImage.Height + 1), secondImage.Size),
+                    new Rectangle(new Point(), secondImage.Size),
+                    GraphicsUnit.Pixel);
+            }
+
+            return resultImage;
+        }
+
+        public static Bitmap MergeTwoImagesHorizontal(Image firstImage, Image secondImage)
+        {
+            if (firstImage == null)
+            {
+                throw new ArgumentNullException("firstImage");
+            }
+
+            if (secondImage == null)
+            {
+                throw new ArgumentNullException("secondImage");
+            }
+
+            int resultImageWidth = firstImage.Width + secondImage.Width + 1;
+            int resultImageHeight = firstImage.Height > secondImage.Height
+                ? firstImage.Height
+                : secondImage.Height;
+
+            Bitmap resultImage = new Bitmap(resultImageWidth, resultImageHeight, PixelFormat.Format32bppArgb);
+
+            using (Graphics g = Graphics.FromImage(resultImage))
+            {
+                g.DrawImage(firstImage,
+                    new Rectangle(new Point(), firstImage.Size),
+                    new Rectangle(new Point(), firstImage.Size),
+                    GraphicsUnit.Pixel);
+                g.DrawImage(secondImage,
+                    new Rectangle(new Point(firstImage.Width + 1, 0), secondImage.Size),
+                    new Rectangle(new Point(), secondImage.Size),
+                    GraphicsUnit.Pixel);
+            }
+
+            return resultImage;
+        }
+
+        public static Bitmap CreateOverlayString(OverlayImageConstruct oic)
+        {
+            //Starting Default position
+            float x = 10;
+            float y = 5;
+            // set default FontStyle
+            FontStyle fs = FontStyle.Regular;
+            switch (oic.MyFontStyle)
+            {
+                case MyFontStyle.Regular:
+                    fs = FontStyle.Regular;
+                    break;
+                case MyFontStyle.Bold:
+                    fs = FontStyle.Bold;
+                    break;
+                case MyFontStyle.Italic:
+                    fs = FontStyle.Italic;
+                    break;
+                case MyFontStyle.Underline:
+                    fs = FontStyle.Underline;
+                    break;
+                case MyFontStyle.Strikeout:
+                    fs = FontStyle.Strikeout;
+                    break;
+                default:
+                    fs = FontStyle.Regular;
+                    break;
+            }
+
+            // load the main image which will be overlayed on 
+            Bitmap bitSmall = (Bitmap)Image.FromFile(oic.SourceImage);
+
+            ImageManager.OrientImage(bitSmall);
+
+            Color bkColor = Color.Transparent;
+            int w = bitSmall.Width;
+            int h = bitSmall.Height;
+
+            PixelFormat fmt = PixelFormat.Undefined;
+
+            if (bkColor == Color.Transparent)
+            {
+                fmt = PixelFormat.Format32bppArgb;
+            }
+            else
+            {
+                fmt = bitSmall.PixelFormat;
+            }
+
+            Bitmap res = new Bitmap(w, h, fmt);
+            Graphics resGraphic = Graphics.FromImage(res);
+
+            resGraphic.Clear(bkColor);
+            resGraphic.SmoothingMode = SmoothingMode.AntiAlias;
+
+            // draw the image into 
+            resGraphic.DrawImage(bitSmall, new Rectangle(0, 0, res.Width, res.Height), 0, 0, res.Width, res.Height, GraphicsUnit.Pixel);
+
+            Font font1 = new Font(oic.Font, oic.Size, fs);
+
+            SizeF fontSize = resGraphic.MeasureString(oic.OverlayString, font1);
+
+
+            if (oic.OverlayImagePosition == OverlayImagePosition.TopLeft)
+            {
+                x = fontSize.Width + oic.PadX;
+                y = fontSize.Height + oic.PadY;
+
+            }
+             if (oic.OverlayImagePosition == OverlayImagePosition.TopRight)
+            {
+                x = bitSmall.Width - fontSize.Width - oic.PadX;
+                y = fontSize.Height + oic.PadY;
+            }
+              if (oic.OverlayImagePosition == OverlayImagePosition.BottomLeft)
+            {
+                x = fontSize.Width + oic.PadX;
+                y = bitSmall.Height - fontSize.Height - oic.PadY;
+            }
+               if (oic.OverlayImagePosition == OverlayImagePosition.BottomRight)
+            {
+                x = bitSmall.Width - fontSize.Width - oic.PadX;
+                y = bitSmall.Height - fontSize.Height - oic.PadY;
+            }
+                if (oic.OverlayImagePosition == OverlayImagePosition.Center)
+            {
+                x = (bitSmall.Width / 2) + oic.PadX;
+                y = (bitSmall.Height / 2) + oic.PadY;
+            }
+                if (oic.OverlayImagePosition == OverlayImagePosition.Custom)
+                {
+                    x = oic.X;
+                    y = oic.Y;
+                }
+
+            Color color = Color.FromName(oic.Color);
+            SolidBrush brush = new SolidBrush(color);
+            // set alignment to center
+            StringFormat strFormat = new StringFormat();
+            strFormat.Alignment = StringAlignment.Center;
+            strFormat.LineAlignment = StringAlignment.Center;
+
+            // draw the text now
+            resGraphic.DrawString(oic.OverlayString, font1, brush, x, y, strFormat);
+
+
+            resGraphic.Dispose();
+            bitSmall.Dispose();
+
+            return res;
+        }
+
+        public static Bitmap CreateOverlayImages(OverlayImageConstruct oic)
+        {
+            int x = 0;
+            int y = 0;
+            int w = 0;
+            int h = 0;
+
+            // load the main image which will be overlayed on 
+            Bitmap mainImage = (Bitmap)Image.FromFile(oic.SourceImage);
+
+            ImageManager.OrientImage(mainImage);
+
+            Color bkColor = Color.Transparent;
+            int width = mainImage.Width;
+            int height = mainImage.Height;
+
+            PixelFormat fmt = PixelFormat.Undefined;
+
+            if (bkColor == Color.Transparent)
+            {
+                fmt = PixelFormat.Format32bppArgb;
+            }
+            else
+            {
+                fmt = mainImage.PixelFormat;
+            }
+
+            // create Image object to hold new image size and draw the main image into it
+            Bitmap res = new Bitmap(width, height, fmt);
+
+            Graphics resGraphic = Graphics.FromImage(res);
+
+            resGraphic.Clear(bkColor);
+            resGraphic.SmoothingMode = SmoothingMode.AntiAlias;
+
+            // draw the image into 
+            resGraphic.DrawImage(mainImage, new Rectangle(0, 0, res.Width, res.Height), 0, 0, res.Width, res.Height, GraphicsUnit.Pixel);
+
+            Bitmap smallImage = (Bitmap)Image.FromFile(oic.OverlayImage);
+            ImageManager.OrientImage(smallImage);
+
+            if (oic.OverlayImagePosition == OverlayImagePosition.TopLeft)
+            {
+                x = oic.PadX;
+                y = oic.PadY;
+                w = oic.Width;
+                h = oic.Height;
+
+            }
+            if (oic.OverlayImagePosition == OverlayImagePosition.TopRight)
+            {
+                x = mainImage.Width - oic.Width - oic.PadX;
+                y = oic.PadY;
+                w = oic.Width;
+                h = oic.Height;
+            }
+            if (oic.OverlayImagePosition == OverlayImagePosition.BottomLeft)
+            {
+                x = oic.PadX;
+                y = mainImage.Height - oic.Height - oic.PadY;
+                w = oic.Width;
+                h = oic.Height;
+            }
+            if (oic.OverlayImagePosition == OverlayImagePosition.BottomRight)
+            {
+                x = mainImage.Width - oic.Width - oic.PadX;
+                y = mainImage.Height - oic.Height - oic.PadY;
+                w = oic.Width;
+                h = oic.Height;
+            }
+            if (oic.OverlayImagePosition == OverlayImagePosition.Center)
+            {
+                x = (mainImage.Width / 2) + oic.PadX;
+                y = (mainImage.Height / 2) + oic.PadY;
+
+            
+                x -= smallImage.Width / 2;
+                y -= smallImage.Height / 2;
+                w = oic.Width;
+                h = oic.Height;
+            }
+            if (oic.OverlayImagePosition == OverlayImagePosition.Custom)
+            {
+                x = oic.X;
+                y = oic.Y;
+                w = oic.Width;
+                h = oic.Height;
+            }
+
+            resGraphic.DrawImage(smallImage, new Rectangle(x, y, w, h),0,0,smallImage.Width,smallImage.Height,GraphicsUnit.Pixel);
+            
+                         
+            resGraphic.Dispose();
+            mainImage.Dispose();
+            smallImage.Dispose();
+
+            return res;
+        }
+
+        public static System.Drawing.Imaging.ImageFormat GetImageFormat(string filename)
+        {
+            System.IO.FileInfo fi = new System.IO.FileInfo(filename);
+            string type = fi.Extension.Substring(1);
+
+            switch (type.ToUpper())
+            {
+                case "BMP":
+                    return System.Drawing.Imaging.ImageFormat.Bmp;
+                case "GIF":
+                    return System.Drawing.Imaging.ImageFormat.Gif;
+                case "ICO":
+                    return System.Drawing.Imaging.ImageFormat.Icon;
+                case "JPEG":
+                case "JPG":
+                case "JPE":
+                    return System.Drawing.Imaging.ImageFormat.Jpeg;
+                case "PNG":
+                    return System.Drawing.Imaging.ImageFormat.Png;
+                case "TIF":
+                case "TIFF":
+                    return System.Drawing.Imaging.ImageFormat.Tiff;
+                case "WMF":
+                    return System.Drawing.Imaging.ImageFormat.Wmf;
+                default:
+                    return null;
+            }
+        }
+
+        public static Bitmap HSB(Bitmap bmp, float hue, float sat, float bright)
+        {
+            Bitmap ret = null;
+
+            ImageAttributes att = new ImageAttributes();
+            BelvenexColorMatrix cmx = new BelvenexColorMatrix();
+
+            cmx.RotateHue(hue);
+            cmx.SetSaturation2(((float)sat) / 100.0f);
+            cmx.SetBrightness(((float)bright) / 100.0f);
+
+            att.SetColorMatrix(cmx.ToColorMatrix());
+
+            ret = new Bitmap(bmp.Width, bmp.Height);
+
+            using (Graphics gr = Graphics.FromImage(ret))
+            {
+                Rectangle r = new Rectangle(0, 0, bmp.Width, bmp.Height);
+                gr.DrawImage(bmp, r, 0, 0, bmp.Width, bmp.Height, GraphicsUnit.Pixel, att);
+            }
+
+            return ret;
+        }
+
+        public static Bitmap Invert(Bitmap bitmap, bool InvertAlpha)
+        {
+            Bitmap bmpNewBitmap = bitmap.Clone(new Rectangle(0, 0, bitmap.Width, bitmap.Height), System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+
+            for (int i = 0; i <= bmpNewBitmap.Width - 1; i++)
+            {
+                for (int j = 0; j <= bmpNewBitmap.Height - 1; j++)
+                {
+                    Color p = bmpNewBitmap.GetPixel(i, j);
+                    Color returnpixel;
+                    if (InvertAlpha)
+                    {
+                        returnpixel = Color.FromArgb(255 - p.A, 255 - p.R, 255 - p.G, 255 - p.B);
+                    }
+                    else
+                    {
+                        returnpixel = Color.FromArgb(p.A, 255 - p.R, 255 - p.G, 255 - p.B);
+                    }
+                    bmpNewBitmap.SetPixel(i, j, returnpixel);
+                }
+            }
+
+            return bmpNewBitmap;
+        }
+
+        public static Bitmap GrayscaleBySaturation(Bitmap srcImg, float saturation)
+        {
+            //this is a consistent set based on perception, don't change them unless you are professional setting on color.
+            float rval = 0.3086f;
+            float gval = 0.6094f;
+            float bval = 0.082f;
+
+            // adjust the values to get closer to original image based on saturation parameter
+            float sv = saturation;
+
+            float rWeight = (1 - sv) * rval + sv;
+            float gWeight = (1 - sv) * gval + sv;
+            float bWeight = (1 - sv) * bval + sv;
+
+            float a = (1 - sv) * rval;
+            float b = (1 - sv) * rval;
+            float d = (1 - sv) * gval;
+
+            float e = (1 - sv) * gval;
+            float g = (1 - sv) * bval;
+            float h = (1 - sv) * bval;
+
+
+            Bitmap bmp = new Bitmap(srcImg.Width, srcImg.Height, PixelFormat.Format32bppArgb);
+            using (Graphics gp = Graphics.FromImage(bmp))
+            {
+                float[][] ptsArray ={
+                 new float[] {rWeight,  a,  b, 0, 0},  // red
+                 new float[] {d,  gWeight,  e, 0, 0},  // green
+                 new float[] {g,  h,  bWeight, 0, 0},  // blue
+                 new float[] {0, 0, 0, 1, 0},  // alpha
+                 new float[] {0, 0, 0, 0, 1}};
+
+                ColorMatrix clrMatrix = new ColorMatrix(ptsArray);
+                ImageAttributes imgAttributes = new ImageAttributes();
+                imgAttributes.SetColorMatrix(
+                   clrMatrix,
+                   ColorMatrixFlag.Default,
+                   ColorAdjustType.Default);
+
+                gp.DrawImage(srcImg, new Rectangle(0, 0, srcImg.Width, srcImg.Height),
+                             0, 0, srcImg.Width, srcImg.Height,
+                             GraphicsUnit.Pixel, imgAttributes);
+            }
+
+            return bmp;
+        }
+
+        public static Rectangle SearchBitmap(Bitmap smallBmp, Bitmap bigBmp, double tolerance)
+        {
+            BitmapData smallData = smallBmp.LockBits(new Rectangle(0, 0, smallBmp.Width, smallBmp.Height), System.Drawing.Imaging.ImageLockMode.ReadOnly, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
+
+            BitmapData bigData = bigBmp.LockBits(new Rectangle(0, 0, bigBmp.Width, bigBmp.Height), System.Drawing.Imaging.ImageLockMode.ReadOnly, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
+
+            int smallStride = smallData.Stride;
+            int bigStride = bigData.Stride;
+
+            int bigWidth = bigBmp.Width;
+            int bigHeight = bigBmp.Height - smallBmp.Height + 1;
+            int smallWidth = smallBmp.Width * 3;
+            int smallHeight = smallBmp.Height;
+
+            Rectangle location = Rectangle.Empty;
+            int margin = Convert.ToInt32(255.0 * tolerance);
+
+            unsafe
+            {
+                byte* pSmall = (byte*)(void*)smallData.Scan0;
+                byte* pBig = (byte*)(void*)bigData.Scan0;
+
+                int smallOffset = smallStride - smallBmp.Width * 3;
+                int bigOffset = bigStride - bigBmp.Width * 3;
+
+                bool matchFound = true;
+
+                for (int y = 0; y < bigHeight; y++)
+                {
+                    for (int x = 0; x < bigWidth; x++)
+                    {
+                        byte* pBigBackup = pBig;
+                        byte* pSmallBackup = pSmall;
+
+                        //Look for the small picture.
+                        for (int i = 0; i < smallHeight; i++)
+                        {
+                            int j = 0;
+                            matchFound = true;
+                            for (j = 0; j < smallWidth; j++)
+                            {
+                                //With tolerance: pSmall value should be between margins.
+                                int inf = pBig[0] - margin;
+                                int sup = pBig[0] + margin;
+                                if (sup < pSmall[0] || inf > pSmall[0])
+                                {
+                                    matchFound = false;
+                                    break;
+                                }
+
+                                pBig++;
+                                pSmall++;
+                            }
+
+                            if (!matchFound) break;
+
+                            //We restore the pointers.
+                            pSmall = pSmallBackup;
+                            pBig = pBigBackup;
+
+                            //Next rows of the small and big pictures.
+                            pSmall += smallStride * (1 + i);
+                            pBig += bigStride * (1 + i);
+                        }
+
+                        //If match found, we return.
+                        if (matchFound)
+                        {
+                            location.X = x;
+                            location.Y = y;
+                            location.Width = smallBmp.Width;
+                            location.Height = smallBmp.Height;
+                            break;
+                        }
+                        //If no match found, we restore the pointers and continue.
+                        else
+                        {
+                            pBig = pBigBackup;
+                            pSmall = pSmallBackup;
+                            pBig += 3;
+                        }
+                    }
+
+                    if (matchFound) break;
+
+                    pBig += bigOffset;
+                }
+            }
+
+            bigBmp.UnlockBits(bigData);
+            smallBmp.UnlockBits(smallData);
+
+            return location;
+        }
+
+    }
+
+    class ConvolutionMatrix
+    {
+        public double[,] Matrix;
+        public int MatrixSize = 3;
+        public double Factor = 1;
+        public double Offset = 1;
+
+        public ConvolutionMatrix(int size)
+        {
+            MatrixSize = 3;
+            Matrix = new double[size, size];
+        }
+
+        public void SetAll(double value)
+        {
+            for (int i = 0; i < MatrixSize; i++)
+            {
+                for (int j = 0; j < MatrixSize; j++)
+                {
+                    Matrix[i, j] = value;
+                }
+            }
+        }
+    }
+
+   }

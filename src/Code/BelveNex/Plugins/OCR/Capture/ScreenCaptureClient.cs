@@ -1,0 +1,102 @@
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.Windows;
+using System.Windows.Forms;
+
+namespace BelveNex.Plugins.OCR.Capture
+{
+    public static class ScreenCaptureClient
+    {
+        public static double primaryScreenHeight = SystemParameters.PrimaryScreenHeight;
+        public static double primaryScreenWidth = SystemParameters.PrimaryScreenWidth;
+        public static double virtualScreenHeight = SystemParameters.VirtualScreenHeight;
+        public static double virtualScreenWidth = SystemParameters.VirtualScreenWidth;
+        public static double virtualScreenTop = SystemParameters.VirtualScreenTop;
+        public static double virtualScreenLeft = SystemParameters.VirtualScreenLeft;
+
+        public static string Top = string.Empty;
+        public static string Left = string.Empty;
+        public static string Width = string.Empty;
+        public static string Height = string.Empty;
+        public static void CapturePrimaryScreen(string fileName, ImageFormat imageFormate)
+        {
+            System.Drawing.Size paintSize = new System.Drawing.Size();
+            paintSize.Width = Convert.ToInt32(primaryScreenWidth);
+            paintSize.Height = Convert.ToInt32(primaryScreenHeight);
+
+            Bitmap screenshot = new Bitmap(Convert.ToInt32(primaryScreenWidth), Convert.ToInt32(primaryScreenHeight), PixelFormat.Format32bppArgb);
+
+            using (Graphics graph = Graphics.FromImage(screenshot))
+                graph.CopyFromScreen(SystemInformation.VirtualScreen.X, SystemInformation.VirtualScreen.Y, 0, 0, paintSize, CopyPixelOperation.SourceCopy);
+            screenshot.Save(fileName, imageFormate);
+            screenshot.Dispose();
+        }
+
+        public static void CaptureVirtualScreen(string fileName, ImageFormat imageFormate)
+        {
+            Bitmap screenshot = new Bitmap(SystemInformation.VirtualScreen.Width, SystemInformation.VirtualScreen.Height, PixelFormat.Format32bppArgb);
+            using (Graphics graph = Graphics.FromImage(screenshot))
+                graph.CopyFromScreen(SystemInformation.VirtualScreen.X, SystemInformation.VirtualScreen.Y, 0, 0, SystemInformation.VirtualScreen.Size, CopyPixelOperation.SourceCopy);
+            screenshot.Save(fileName, imageFormate);
+            screenshot.Dispose();
+        }
+
+        public static void CaptureSpecificDesktop(string fileName, ImageFormat imageFormate, int desktop)
+        {
+            int devices = -1;
+            devices = desktop;
+            try
+            {
+                devices--;
+                Screen selectedDevice = Screen.AllScreens[devices];
+                Rectangle selectedScreen = selectedDevice.WorkingArea;
+
+                System.Drawing.Size paintSize = new System.Drawing.Size();
+                paintSize.Width = Convert.ToInt32(selectedScreen.Width);
+                paintSize.Height = Convert.ToInt32(selectedScreen.Height);
+
+                Bitmap screenshot = new Bitmap(Convert.ToInt32(selectedScreen.Width), Convert.ToInt32(selectedScreen.Height), PixelFormat.Format32bppArgb);
+                using (Graphics graph = Graphics.FromImage(screenshot))
+                    graph.CopyFromScreen(Convert.ToInt32(selectedScreen.Left), Convert.ToInt32(selectedScreen.Top), 0, 0, paintSize, CopyPixelOperation.SourceCopy);
+                screenshot.Save(fileName, imageFormate);
+                screenshot.Dispose();
+
+                ScreenCaptureClient.Top = selectedScreen.Top.ToString();
+                ScreenCaptureClient.Left = selectedScreen.Left.ToString();
+                ScreenCaptureClient.Width = selectedScreen.Width.ToString();
+                ScreenCaptureClient.Height = selectedScreen.Height.ToString();
+            }
+            catch (Exception)
+            {
+                throw new ActivityException(Actions.ScreenCaptureError.DesktopNotFound, BelveNex.Resources.Plugins.OCR.R.ErrorDesktopNotExist);
+            }
+        }
+
+        public static void CaptureSpecificSize(string fileName, ImageFormat imageFormate, Rectangle rect)
+        {
+            try
+            {
+                int left = rect.X;
+                int top = rect.Y;
+                int width = rect.Width;
+                int height = rect.Height;
+
+                System.Drawing.Size paintSize = new System.Drawing.Size();
+                paintSize.Width = width;
+                paintSize.Height = height;
+
+                Bitmap screenshot = new Bitmap(Convert.ToInt32(width), Convert.ToInt32(height), PixelFormat.Format32bppArgb);
+                using (Graphics graph = Graphics.FromImage(screenshot))
+                    graph.CopyFromScreen(left, top, 0, 0, paintSize, CopyPixelOperation.SourceCopy);
+
+                screenshot.Save(fileName, imageFormate);
+                screenshot.Dispose();
+            }
+            catch (Exception)
+            {
+                throw;
+            }
+        }
+    }
+}

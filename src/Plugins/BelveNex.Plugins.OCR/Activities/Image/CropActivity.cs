@@ -1,0 +1,101 @@
+using System.Text;
+using BelveNex.Resources.Plugins.Common;
+using BelveNex.Resources.Plugins.OCR;
+using BelveNex.Plugins.OCR.Binders.Image;
+using BelveNex.Plugins.OCR.Actions;
+using R = BelveNex.Resources.Plugins.OCR.R;
+using CommonR = BelveNex.Resources.Plugins.Common.R;
+
+namespace BelveNex.Plugins.OCR.Activities.Image
+{
+    /// <summary>
+    /// a class that shows the crop activity on the ui
+    /// </summary>
+    [ActivityAttribute(Id = "crop",
+                       BelongsTo = typeof(ImageAction),
+                       BinderType = typeof(CropBinder))]
+    [ActivityMetadataAttribute(
+      ResourceClass = typeof(R),
+      LabelResource = "ActivityLabelImageCrop",
+      TitleResource = "ActivityTitleImageCrop",
+      HelpId = 1003204,
+      CategoryResource = "CategoryTransformation",
+      KeywordsResource = "KeywordsImageCrop")]
+    public class CropActivity : ActivityInfo
+    {
+        /// <summary>
+        /// method to descride the step
+        /// </summary>
+        /// <param name="args">describe step args</param>
+        public override void DescribeStep(DescribeStepArgs args)
+        {
+            StringBuilder builder = args.Builder;
+            CropBinder binder = (CropBinder)args.Binder;
+
+            builder.Append(string.Format(R.ActivityCropImage, binder.SourceImage, binder.Left, binder.Top, binder.Width, binder.Height, binder.DestinationImage));
+            builder.Append(GetFileOptionsVisualDescription(binder));
+            builder.Append(binder.AttributesBinder.GetVisualDescription());
+        }
+
+        private string GetFileOptionsVisualDescription(CropBinder binder)
+        {
+            StringBuilder optionsBuilder = new StringBuilder();
+
+            if (binder.IncludeSubFolders)
+            {
+                optionsBuilder.Append(CommonR.IncludeSubFolder);
+                if (binder.PreserveFolderStructure)
+                {
+                    optionsBuilder.Append(CommonR.PreserverFolder);
+                }
+            }
+
+            if (binder.OverwriteIfExist)
+            {
+                optionsBuilder.Append(CommonR.Overwrite);
+
+                if (binder.OverwriteIfAtDestination)
+                {
+                    optionsBuilder.Append(CommonR.OnlyIfExistAtDest);
+                }
+
+                if (binder.OverwriteNewer)
+                {
+                    optionsBuilder.Append(CommonR.OnlyIfNew);
+                }
+
+                if (binder.OverwriteReadOnly)
+                {
+                    optionsBuilder.Append(CommonR.OverwriteReadOnly);
+                }
+
+                if (binder.OverwriteHidden)
+                {
+                    optionsBuilder.Append(CommonR.OnlyIfHidden);
+                }
+            }
+
+            if (binder.ResetArchiveFlag)
+            {
+                optionsBuilder.Append(CommonR.ResetArchieve);
+            }
+
+            if (!string.IsNullOrEmpty(binder.ExcludeMask))
+            {
+                optionsBuilder.Append(string.Format(CommonR.ExcludeMask, binder.ExcludeMask));
+            }
+
+            if (binder.HasIfNewerThan)
+            {
+                optionsBuilder.Append(string.Format(CommonR.OnlyIfNewerThan, binder.IfNewerThan.GetVisualDescription()));
+            }
+
+            if (binder.HasIfOlderThan)
+            {
+                optionsBuilder.Append(string.Format(CommonR.OnlyIfOlderThan, binder.IfOlderThan.GetVisualDescription()));
+            }
+
+            return optionsBuilder.ToString();
+        }
+    }
+}
