@@ -2,6 +2,7 @@ using System.Collections.Generic;
 
 using BelveNex.Resources.Plugins.OCR;
 using BelveNex.Plugins;
+using BelveNex.Plugins.OCR.Workflow;
 using BelveNex.Plugins.OCR.Activities.OCR;
 
 using R = BelveNex.Resources.Plugins.OCR.R;
@@ -36,5 +37,12 @@ namespace BelveNex.Plugins.OCR.Actions
         }
         protected override System.Type[] GetActivityOrder()
             => new[] { typeof(GetTextActivity), typeof(GetWordsActivity), typeof(GetLinesActivity) };
+
+        /// <summary>
+        /// Runs the step: hands the binder to the action's runtime.
+        /// </summary>
+        /// <param name="binder">The step's binder, loaded.</param>
+        /// <param name="context">The context that receives the result.</param>
+        public override void Execute(GenericBinder binder, IContext context) => OCRWorkflow.Execute(binder, context);
     }
 }

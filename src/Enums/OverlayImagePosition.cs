@@ -39,6 +39,11 @@ namespace BelveNex.Plugins.OCR.Actions
         /// Overlay Image on Custom Position.
         /// </summary>
         [EnumMarkup(ResourceClass = typeof(ResourceClass), Parameter = "custom")]
-        Custom
+        Custom,
+        /// <summary>
+        /// Default Position.
+        /// </summary>
+        [EnumMarkup(ResourceClass = typeof(ResourceClass), Parameter = "default")]
+        Default
     }
 }

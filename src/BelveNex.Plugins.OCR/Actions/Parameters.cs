@@ -102,6 +102,14 @@ namespace BelveNex.Plugins.OCR.Actions
         /// </summary>
         public const string ParamResultDataset = "RESULTDATASET";
         /// <summary>
+        /// This param store ENGINE value.
+        /// </summary>
+        public const string ParamOcrEngineType = "ENGINE";
+        /// <summary>
+        /// This param store PAGESEGMODE value.
+        /// </summary>
+        public const string ParamPageSegMode = "PAGESEGMODE";
+        /// <summary>
         /// This param store 1 value.
         /// </summary>
         public const string Default_Page = "1";

@@ -1,7 +1,6 @@
 using BelveNex.Plugins.OCR.Actions;
-using BelveNex.Plugins.Common.Binders;
+using BelveNex.Plugins.Utilities.BL;
 using BelveNex.Plugins;
-using BelveNex.Plugins.Common.Exceptions;
 
 namespace BelveNex.Plugins.OCR.Binders.Image
 {

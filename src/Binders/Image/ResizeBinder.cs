@@ -1,6 +1,5 @@
-using BelveNex.Plugins.Common.Binders;
+using BelveNex.Plugins.Utilities.BL;
 using BelveNex.Plugins;
-using BelveNex.Plugins.Common.Exceptions;
 using BelveNex.Plugins.OCR.Actions;
 
 namespace BelveNex.Plugins.OCR.Binders.Image

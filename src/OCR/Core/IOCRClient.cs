@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 
 using BelveNex.Plugins.Types;
-using BelveNex.Plugins.Utility;
 
 namespace BelveNex.Plugins.OCR.Core
 {

@@ -4,6 +4,7 @@ using System.Drawing.Imaging;
 using BelveNex.Resources.Plugins.Common;
 using BelveNex.Resources.Plugins.OCR;
 using BelveNex.Plugins.OCR.Activities.Image;
+using BelveNex.Plugins.OCR.Workflow;
 using R = BelveNex.Resources.Plugins.OCR.R;
 
 namespace BelveNex.Plugins.OCR.Actions
@@ -60,5 +61,12 @@ namespace BelveNex.Plugins.OCR.Actions
                                 typeof(ImageRecognizeActivity)
         };
         }
+
+        /// <summary>
+        /// Runs the step: hands the binder to the action's runtime.
+        /// </summary>
+        /// <param name="binder">The step's binder, loaded.</param>
+        /// <param name="context">The context that receives the result.</param>
+        public override void Execute(GenericBinder binder, IContext context) => ImageWorkflow.Execute(binder, context);
     }
 }

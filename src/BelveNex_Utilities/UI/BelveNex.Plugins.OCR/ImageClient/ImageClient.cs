@@ -576,7 +576,7 @@ namespace BelveNex.Plugins.OCR.ImageClient
                 imgAttributes.SetColorMatrix(
                    clrMatrix,
                    ColorMatrixFlag.Default,
-                   ColorAdjustType.Default);
+                   System.Drawing.Imaging.ColorAdjustType.Default);
 
                 gp.DrawImage(srcImg, new Rectangle(0, 0, srcImg.Width, srcImg.Height),
                              0, 0, srcImg.Width, srcImg.Height,

@@ -428,7 +428,7 @@ namespace BelveNex.Plugins.OCR.Binders.Image
                 p.Set(POverlayImagePosition, OverlayImagePosition);
             }
 
-            if (OverlayImagePosition == OverlayImagePosition.BottomLeft || OverlayImagePosition == Actions.OverlayImagePosition.BottomRight || OverlayImagePosition == Actions.OverlayImagePosition.Default || OverlayImagePosition == OverlayImagePosition.TopRight || OverlayImagePosition == OverlayImagePosition.Center)
+            if (OverlayImagePosition == OverlayImagePosition.BottomLeft || OverlayImagePosition == Actions.OverlayImagePosition.BottomRight || OverlayImagePosition == Actions.OverlayImagePosition.Default || OverlayImagePosition == OverlayImagePosition.TopRight || OverlayImagePosition == OverlayImagePosition.Center || OverlayImagePosition == OverlayImagePosition.TopLeft)
             {
                 if (!TopPad.Equals("20"))
                 {

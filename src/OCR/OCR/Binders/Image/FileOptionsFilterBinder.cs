@@ -1,5 +1,5 @@
 using BelveNex.Plugins.Utilities;
-using BelveNex.Plugins.OCR.Actions.Image;
+using BelveNex.Plugins.Utilities.BL;
 using BelveNex.Plugins.OCR.Workflow;
 using BelveNex.Plugins.OCR.Actions;
 
