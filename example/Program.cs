@@ -32,11 +32,6 @@ namespace BelveNex.Example
         /// <returns>0 when every step ran, else 1.</returns>
         public static int Main(string[] args)
         {
-            if (args.Length == 0)
-            {
-                Console.Error.WriteLine("usage: Example.exe STEPFILE...");
-                return 2;
-            }
             int failures = 0;
             foreach (string file in args)
             {
