@@ -57,6 +57,18 @@ namespace BelveNex.Plugins.OCR.Workflow
                         throw new ActivityException(ImageErrors.InvalidFormate, R.ImageNotValid);
                     FileOptions.Process(convert, convert.RSourceImage, convert.DestinationImage, convert.Dataset, context, FileOptions.Transform(image => image));
                     break;
+                case FilterBinder filter:
+                    FileOptions.Process(filter, filter.RSourceImage, filter.RDestinationImage, filter.Dataset, context, FileOptions.Transform(image => Filter(filter, image)));
+                    break;
+                case ColorAdjustBinder adjust:
+                    FileOptions.Process(adjust, adjust.RSourceImage, adjust.RDestinationImage, adjust.Dataset, context, FileOptions.Transform(image => Adjust(adjust, image)));
+                    break;
+                case ImageRecognizeBinder recognize:
+                    Recognize(recognize, context);
+                    break;
+                case CaptureScreenBinder capture:
+                    CaptureScreen(capture, context);
+                    break;
                 default:
                     throw new ActionNotSupportedException();
             }
@@ -133,6 +145,160 @@ namespace BelveNex.Plugins.OCR.Workflow
                 construct.Height = overlay.Height;
             }
             return ImageClient.CreateOverlayImages(construct);
+        }
+
+        /// <summary>
+        /// The filter's work: GrayScale and Invert through ImageClient, the others as 3×3 kernels through ImageClient.Convolution.
+        /// Sharpen adds Sharpness/10 times the Laplacian to the pixel, Smooth mixes Smoothness/10 of each neighbour into it:
+        /// a strength of 0 leaves the image as it is.
+        /// </summary>
+        private static Bitmap Filter(FilterBinder filter, Bitmap image)
+        {
+            var kernel = new OCR.ImageClient.ConvolutionMatrix(3) { Factor = 1, Offset = 0 };
+            switch (filter.FilterType)
+            {
+                case FilterType.Invert:
+                    return ImageClient.Invert(image, filter.InvertAlpha);
+                case FilterType.Sharpen:
+                    var sharp = filter.RSharp / 10.0;
+                    kernel.Matrix[0, 1] = kernel.Matrix[1, 0] = kernel.Matrix[1, 2] = kernel.Matrix[2, 1] = -sharp;
+                    kernel.Matrix[1, 1] = 1 + 4 * sharp;
+                    break;
+                case FilterType.Smooth:
+                    var smooth = filter.RSmooth / 10.0;
+                    kernel.SetAll(smooth);
+                    kernel.Matrix[1, 1] = 1;
+                    kernel.Factor = 1 + 8 * smooth;
+                    break;
+                case FilterType.GaussianBlur:
+                    kernel.SetAll(1);
+                    kernel.Matrix[0, 1] = kernel.Matrix[1, 0] = kernel.Matrix[1, 2] = kernel.Matrix[2, 1] = 2;
+                    kernel.Matrix[1, 1] = 4;
+                    kernel.Factor = 16;
+                    break;
+                case FilterType.MeanRemoval:
+                    kernel.SetAll(-1);
+                    kernel.Matrix[1, 1] = 9;
+                    break;
+                case FilterType.EmbossLaplacian:
+                    kernel.SetAll(-1);
+                    kernel.Matrix[0, 1] = kernel.Matrix[1, 0] = kernel.Matrix[1, 2] = kernel.Matrix[2, 1] = 0;
+                    kernel.Matrix[1, 1] = 4;
+                    kernel.Offset = 127;
+                    break;
+                default:
+                    return ImageClient.GrayscaleBySaturation(image, 0);
+            }
+            return ImageClient.Convolution(image, kernel);
+        }
+
+        /// <summary>
+        /// The adjust's work: Color through HSB or RGB as the colour model says, Gamma, Brightness or Contrast.
+        /// </summary>
+        private static Bitmap Adjust(ColorAdjustBinder adjust, Bitmap image)
+        {
+            switch (adjust.ColorAdjustType)
+            {
+                case ColorAdjustType.Gamma: return ImageClient.Gamma(image, adjust.RRed, adjust.RGreen, adjust.RBlue);
+                case ColorAdjustType.Brightness: return ImageClient.Brightness(image, adjust.RBright);
+                case ColorAdjustType.Contrast: return ImageClient.Contrast(image, adjust.RContrast);
+                default:
+                    return adjust.ColorModel == ColorModel.RGB
+                        ? ImageClient.RGB(image, adjust.RRedHSB, adjust.RGreenHSB, adjust.RBlueHSB)
+                        : ImageClient.HSB(image, adjust.RHue, adjust.RSaturation, adjust.RBrightnessHSB);
+            }
+        }
+
+        /// <summary>
+        /// The image_recognize's work: searches the needle in each haystack that the file options select and adds a row
+        /// File, X, Y (the match's centre or top-left corner) to the dataset for each haystack where it is found.
+        /// </summary>
+        private static void Recognize(ImageRecognizeBinder recognize, IContext context)
+        {
+            var haystacks = FileOptions.FindFiles(recognize.RHaystackImage, recognize.IncludeSubFolders, recognize.MatchCase, recognize.ExcludeMask,
+                recognize.ExcludeRegularExpression, recognize.HasIfNewerThan ? recognize.IfNewerThan : null,
+                recognize.HasIfOlderThan ? recognize.IfOlderThan : null, recognize.AttributesBinder);
+            var tolerance = recognize.RToleranceValue / 100.0;
+            var rows = new Types.DataSet("File", "X", "Y");
+            using (var needle = FileOptions.Load(recognize.RNeedleImage))
+                foreach (var file in haystacks)
+                {
+                    Rectangle match;
+                    using (var haystack = FileOptions.Load(file)) match = ImageClient.SearchBitmap(needle, haystack, tolerance);
+                    if (match.IsEmpty) continue;
+                    if (recognize.SearchBitmapPosition == SearchBitmapPosition.TopLeft) rows.AddRow(file, match.X, match.Y);
+                    else rows.AddRow(file, match.X + match.Width / 2, match.Y + match.Height / 2);
+                }
+            if (!string.IsNullOrEmpty(recognize.Dataset)) context.SetDataset(recognize.Dataset, rows);
+        }
+
+        /// <summary>
+        /// The capture_screen's work: checks the file's format, the overwrite and the folder, captures, and sets the dataset
+        /// File, Top, Left, Width, Height of the captured area when one is named.
+        /// </summary>
+        private static void CaptureScreen(CaptureScreenBinder capture, IContext context)
+        {
+            var file = capture.RDestinationImage;
+            var format = Path.HasExtension(file) ? ImageClient.GetImageFormat(file) : null;
+            if (format == null) throw new ActivityException(ImageErrors.InvalidFormate, R.ImageNotValid);
+            if (File.Exists(file) && !capture.Overwrite) throw new ActivityException(ScreenCaptureError.FileAlreadyExist, R.ErrorFileAlreadyExist);
+            if (!Directory.Exists(Path.GetDirectoryName(Path.GetFullPath(file))))
+                throw new ActivityException(ScreenCaptureError.DirectoryNotExist, R.ErrorDirectoryNotExist);
+            var area = CaptureArea(capture, file, format);
+            if (string.IsNullOrEmpty(capture.Dataset)) return;
+            var rows = new Types.DataSet("File", "Top", "Left", "Width", "Height");
+            rows.AddRow(file, area.Top, area.Left, area.Width, area.Height);
+            context.SetDataset(capture.Dataset, rows);
+        }
+
+        /// <summary>
+        /// Captures the screen area that the step names into the file and returns that area. Kept apart from the checks
+        /// because ScreenCaptureClient needs WPF, which compiling this method may load.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static Rectangle CaptureArea(CaptureScreenBinder capture, string file, System.Drawing.Imaging.ImageFormat format)
+        {
+            switch (capture.CaptureType)
+            {
+                case CaptureType.VirtualScreen:
+                    Capture.ScreenCaptureClient.CaptureVirtualScreen(file, format);
+                    return System.Windows.Forms.SystemInformation.VirtualScreen;
+                case CaptureType.SpecifiedDesktop:
+                    Capture.ScreenCaptureClient.CaptureSpecificDesktop(file, format, capture.RDesktop);
+                    return new Rectangle(int.Parse(Capture.ScreenCaptureClient.Left), int.Parse(Capture.ScreenCaptureClient.Top),
+                        int.Parse(Capture.ScreenCaptureClient.Width), int.Parse(Capture.ScreenCaptureClient.Height));
+                case CaptureType.SpecifiedRegion:
+                    var region = new Rectangle(capture.RLeft, capture.RTop, capture.RWidth, capture.RHight);
+                    Capture.ScreenCaptureClient.CaptureSpecificSize(file, format, region);
+                    return region;
+                case CaptureType.ActiveWindow:
+                    WindowRect rect;
+                    GetWindowRect(GetForegroundWindow(), out rect);
+                    var window = Rectangle.FromLTRB(rect.Left, rect.Top, rect.Right, rect.Bottom);
+                    Capture.ScreenCaptureClient.CaptureSpecificSize(file, format, window);
+                    return window;
+                default:
+                    Capture.ScreenCaptureClient.CapturePrimaryScreen(file, format);
+                    // CapturePrimaryScreen copies the primary screen's size from the virtual screen's top-left corner.
+                    return new Rectangle(System.Windows.Forms.SystemInformation.VirtualScreen.X, System.Windows.Forms.SystemInformation.VirtualScreen.Y,
+                        Convert.ToInt32(Capture.ScreenCaptureClient.primaryScreenWidth), Convert.ToInt32(Capture.ScreenCaptureClient.primaryScreenHeight));
+            }
+        }
+
+        [System.Runtime.InteropServices.DllImport("user32.dll")]
+        private static extern IntPtr GetForegroundWindow();
+
+        [System.Runtime.InteropServices.DllImport("user32.dll")]
+        [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Bool)]
+        private static extern bool GetWindowRect(IntPtr hWnd, out WindowRect rect);
+
+        /// <summary>
+        /// user32's RECT: a window's edges in screen coordinates.
+        /// </summary>
+        [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential)]
+        private struct WindowRect
+        {
+            public int Left, Top, Right, Bottom;
         }
     }
 }

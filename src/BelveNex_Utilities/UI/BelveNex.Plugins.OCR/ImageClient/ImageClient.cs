@@ -513,6 +513,111 @@ namespace BelveNex.Plugins.OCR.ImageClient
             return ret;
         }
 
+        /// <summary>
+        /// Adds red, green and blue (-255..255) to each pixel's channels, clamped to 0..255; 0 leaves a channel as it is.
+        /// </summary>
+        public static Bitmap RGB(Bitmap bmp, int red, int green, int blue)
+        {
+            return Levels(bmp, v => v + red, v => v + green, v => v + blue);
+        }
+
+        /// <summary>
+        /// Applies a gamma to each channel: a value v gives the gamma 10^(v/100), so a positive value lightens the channel's
+        /// mid-tones, a negative one darkens them, and 0 leaves the channel as it is.
+        /// </summary>
+        public static Bitmap Gamma(Bitmap bmp, int red, int green, int blue)
+        {
+            Func<int, Func<int, int>> gamma = value => v => (int)Math.Round(255.0 * Math.Pow(v / 255.0, Math.Pow(10.0, -value / 100.0)));
+            return Levels(bmp, gamma(red), gamma(green), gamma(blue));
+        }
+
+        /// <summary>
+        /// Adds bright to every channel of every pixel, clamped to 0..255; 0 leaves the image as it is.
+        /// </summary>
+        public static Bitmap Brightness(Bitmap bmp, int bright)
+        {
+            return RGB(bmp, bright, bright, bright);
+        }
+
+        /// <summary>
+        /// Stretches (contrast above 0, up to 100) or flattens (below 0, down to -100, which gives plain mid-grey) each channel
+        /// around mid-grey 128; 0 leaves the image as it is.
+        /// </summary>
+        public static Bitmap Contrast(Bitmap bmp, int contrast)
+        {
+            double factor = Math.Pow((100.0 + contrast) / 100.0, 2);
+            Func<int, int> stretch = v => (int)Math.Round((v - 128) * factor + 128);
+            return Levels(bmp, stretch, stretch, stretch);
+        }
+
+        /// <summary>
+        /// Returns a copy of the image whose red, green and blue values are mapped through the given functions, clamped to 0..255; alpha stays.
+        /// </summary>
+        private static Bitmap Levels(Bitmap bmp, Func<int, int> red, Func<int, int> green, Func<int, int> blue)
+        {
+            // 32bppArgb lies in memory as blue, green, red, alpha.
+            Func<int, int>[] maps = { blue, green, red };
+            byte[][] tables = new byte[3][];
+            for (int c = 0; c < 3; c++)
+            {
+                tables[c] = new byte[256];
+                for (int v = 0; v < 256; v++) tables[c][v] = (byte)Math.Max(0, Math.Min(255, maps[c](v)));
+            }
+            return MapPixels(bmp, (pixels, stride, width, height, result) =>
+            {
+                for (int y = 0; y < height; y++)
+                    for (int x = 0; x < width; x++)
+                        for (int c = 0; c < 3; c++)
+                        {
+                            int i = y * stride + x * 4 + c;
+                            result[i] = tables[c][pixels[i]];
+                        }
+            });
+        }
+
+        /// <summary>
+        /// Convolves the image with a 3×3 kernel: each red, green and blue value becomes the kernel-weighted sum of its
+        /// neighbourhood (Matrix[row, column], the pixel at [1, 1]) divided by Factor plus Offset, clamped to 0..255.
+        /// Beyond the image's edge the edge pixels repeat; alpha stays.
+        /// </summary>
+        internal static Bitmap Convolution(Bitmap bmp, ConvolutionMatrix m)
+        {
+            return MapPixels(bmp, (pixels, stride, width, height, result) =>
+            {
+                for (int y = 0; y < height; y++)
+                    for (int x = 0; x < width; x++)
+                        for (int c = 0; c < 3; c++)
+                        {
+                            double sum = 0;
+                            for (int i = 0; i < 3; i++)
+                                for (int j = 0; j < 3; j++)
+                                {
+                                    int sy = Math.Min(Math.Max(y + i - 1, 0), height - 1);
+                                    int sx = Math.Min(Math.Max(x + j - 1, 0), width - 1);
+                                    sum += pixels[sy * stride + sx * 4 + c] * m.Matrix[i, j];
+                                }
+                            result[y * stride + x * 4 + c] = (byte)Math.Max(0, Math.Min(255, Math.Round(sum / m.Factor + m.Offset)));
+                        }
+            });
+        }
+
+        /// <summary>
+        /// Copies the image as 32bppArgb and hands its bytes (pixels, stride, width, height) to change, which writes the copy's bytes (last argument).
+        /// </summary>
+        private static Bitmap MapPixels(Bitmap bmp, Action<byte[], int, int, int, byte[]> change)
+        {
+            Rectangle r = new Rectangle(0, 0, bmp.Width, bmp.Height);
+            Bitmap ret = bmp.Clone(r, PixelFormat.Format32bppArgb);
+            BitmapData data = ret.LockBits(r, ImageLockMode.ReadWrite, PixelFormat.Format32bppArgb);
+            byte[] pixels = new byte[data.Stride * data.Height];
+            System.Runtime.InteropServices.Marshal.Copy(data.Scan0, pixels, 0, pixels.Length);
+            byte[] result = (byte[])pixels.Clone();
+            change(pixels, data.Stride, bmp.Width, bmp.Height, result);
+            System.Runtime.InteropServices.Marshal.Copy(result, 0, data.Scan0, result.Length);
+            ret.UnlockBits(data);
+            return ret;
+        }
+
         public static Bitmap Invert(Bitmap bitmap, bool InvertAlpha)
         {
             Bitmap bmpNewBitmap = bitmap.Clone(new Rectangle(0, 0, bitmap.Width, bitmap.Height), System.Drawing.Imaging.PixelFormat.Format32bppArgb);
@@ -595,7 +700,7 @@ namespace BelveNex.Plugins.OCR.ImageClient
             int smallStride = smallData.Stride;
             int bigStride = bigData.Stride;
 
-            int bigWidth = bigBmp.Width;
+            int bigWidth = bigBmp.Width - smallBmp.Width + 1;
             int bigHeight = bigBmp.Height - smallBmp.Height + 1;
             int smallWidth = smallBmp.Width * 3;
             int smallHeight = smallBmp.Height;
@@ -609,7 +714,7 @@ namespace BelveNex.Plugins.OCR.ImageClient
                 byte* pBig = (byte*)(void*)bigData.Scan0;
 
                 int smallOffset = smallStride - smallBmp.Width * 3;
-                int bigOffset = bigStride - bigBmp.Width * 3;
+                int bigOffset = bigStride - bigWidth * 3;
 
                 bool matchFound = true;
 
