@@ -8,6 +8,7 @@ using R = BelveNex.Resources.Plugins.OCR.R;
 namespace BelveNex.Plugins.OCR.Workflow
 {
     using ImageClient = ImageClient.ImageClient;
+    using SkewMeter = ImageClient.SkewMeter;
 
     /// <summary>
     /// The runtime of the Image action: does the work of a step's binder through ImageClient and ScreenCaptureClient.
@@ -69,7 +70,7 @@ namespace BelveNex.Plugins.OCR.Workflow
                 case RotateType.OneEighty: return ImageClient.RotateImageOneEighty(image);
                 case RotateType.TwoSeventy: return ImageClient.RotateImageTwoSeventy(image);
                 case RotateType.Custom: return ImageClient.RotateImg(image, rotate.RCustomDegree);
-                case RotateType.Deskew: throw new ActionNotSupportedException();
+                case RotateType.Deskew: return ImageClient.RotateImgDeskew(image, -(float)SkewMeter.GetSkewAngle(image));
                 default: return ImageClient.RotateImageNinty(image);
             }
         }
@@ -86,10 +87,10 @@ namespace BelveNex.Plugins.OCR.Workflow
                 switch (resize.ResizeType)
                 {
                     case ResizeType.HightWidth:
-                        ImageClient.ResizeImage(source, output, resize.RWidth, resize.RHight);
+                        ResizeTo(source, output, resize.RWidth, resize.RHight);
                         break;
                     case ResizeType.Percentage:
-                        ImageClient.ResizeImage(source, output, Math.Max(1, size.Width * resize.RPercentage / 100), Math.Max(1, size.Height * resize.RPercentage / 100));
+                        ResizeTo(source, output, Math.Max(1, size.Width * resize.RPercentage / 100), Math.Max(1, size.Height * resize.RPercentage / 100));
                         break;
                     default:
                         // The largest size whose saved file is at most DiskSize KB: halve the range of scales until it is narrow.
@@ -97,13 +98,30 @@ namespace BelveNex.Plugins.OCR.Workflow
                         for (var i = 0; i < 12; i++)
                         {
                             var scale = (low + high) / 2;
-                            ImageClient.ResizeImage(source, output, Math.Max(1, (int)(size.Width * scale)), Math.Max(1, (int)(size.Height * scale)));
+                            ResizeTo(source, output, Math.Max(1, (int)(size.Width * scale)), Math.Max(1, (int)(size.Height * scale)));
                             if (new FileInfo(output).Length <= diskSize * 1024L) low = scale; else high = scale;
                         }
-                        ImageClient.ResizeImage(source, output, Math.Max(1, (int)(size.Width * low)), Math.Max(1, (int)(size.Height * low)));
+                        ResizeTo(source, output, Math.Max(1, (int)(size.Width * low)), Math.Max(1, (int)(size.Height * low)));
                         break;
                 }
             });
+        }
+
+        /// <summary>
+        /// Resizes the source into the output through ImageClient.ResizeImage, which keeps the source's format,
+        /// then saves the output again in its extension's format when that differs.
+        /// </summary>
+        private static void ResizeTo(string source, string output, int width, int height)
+        {
+            ImageClient.ResizeImage(source, output, width, height);
+            var format = Path.HasExtension(output) ? ImageClient.GetImageFormat(output) : null;
+            Bitmap resized;
+            using (var image = FileOptions.Load(output))
+            {
+                if (format == null || format.Equals(image.RawFormat)) return;
+                resized = new Bitmap(image);
+            }
+            using (resized) FileOptions.Save(resized, format, output);
         }
 
         private static Bitmap Overlay(InsertBinder insert, string source)
