@@ -22,7 +22,7 @@ namespace BelveNex.Plugins.OCR.Activities.Image
         {
             StringBuilder builder = args.Builder;
             ColorAdjustBinder binder = (ColorAdjustBinder)args.Binder;
-            builder.AppendFormat(string.Format(R.ActivityColorFilter, binder.ColorAdjustType.ToString(), binder.SourceImage, binder.DestinationImage));
+            builder.Append(string.Format(R.ActivityColorFilter, binder.ColorAdjustType.ToString(), binder.SourceImage, binder.DestinationImage));
             switch (binder.ColorAdjustType)
             {
                 case ColorAdjustType.Color:
@@ -43,7 +43,7 @@ namespace BelveNex.Plugins.OCR.Activities.Image
                 case ColorAdjustType.Brightness:
                     break;
             }
-            builder.AppendFormat(GetFileOptionsVisualDescription(binder));
+            builder.Append(GetFileOptionsVisualDescription(binder));
             builder.AppendFormat(binder.AttributesBinder.GetVisualDescription());
         }
 

@@ -21,8 +21,8 @@ namespace BelveNex.Plugins.OCR.Activities.Image
         {
             StringBuilder builder = args.Builder;
             ConvertBinder binder = (ConvertBinder)args.Binder;
-            builder.AppendFormat(string.Format(R.ActivityConverImage, binder.SourceImage, binder.DestinationImage));
-		    builder.AppendFormat(GetFileOptionsVisualDescription(binder));
+            builder.Append(string.Format(R.ActivityConverImage, binder.SourceImage, binder.DestinationImage));
+		    builder.Append(GetFileOptionsVisualDescription(binder));
             builder.AppendFormat(binder.AttributesBinder.GetVisualDescription());
         }
 		

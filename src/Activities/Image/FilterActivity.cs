@@ -22,7 +22,7 @@ namespace BelveNex.Plugins.OCR.Activities.Image
         {
             StringBuilder builder = args.Builder;
             FilterBinder binder = (FilterBinder)args.Binder;
-            builder.AppendFormat(string.Format(R.ActivityFilter, binder.FilterType.ToString(), binder.SourceImage, binder.DestinationImage));
+            builder.Append(string.Format(R.ActivityFilter, binder.FilterType.ToString(), binder.SourceImage, binder.DestinationImage));
             if (binder.FilterType == FilterType.Invert)
             {
                 if (binder.InvertAlpha)
@@ -30,7 +30,7 @@ namespace BelveNex.Plugins.OCR.Activities.Image
                     builder.AppendFormat(string.Format(R.ActivityFilterInvertAlpha));
                 }
             }
-            builder.AppendFormat(GetFileOptionsVisualDescription(binder));
+            builder.Append(GetFileOptionsVisualDescription(binder));
             builder.AppendFormat(binder.AttributesBinder.GetVisualDescription());
         }
 

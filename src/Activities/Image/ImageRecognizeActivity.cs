@@ -31,9 +31,9 @@ namespace BelveNex.Plugins.OCR.Activities.Image
             {
                 ms_searchMethod = "Top left";
             }
-            builder.AppendFormat(string.Format(R.ActivityImageReco, ms_searchMethod, binder.NeedleImage, binder.HaystackImage));
+            builder.Append(string.Format(R.ActivityImageReco, ms_searchMethod, binder.NeedleImage, binder.HaystackImage));
             builder.AppendFormat(string.Format(R.ActivityImageRecoDataset, binder.Dataset));
-		    builder.AppendFormat(GetFileOptionsVisualDescription(binder));
+		    builder.Append(GetFileOptionsVisualDescription(binder));
             builder.AppendFormat(binder.AttributesBinder.GetVisualDescription());
         }
 		private string GetFileOptionsVisualDescription(ImageRecognizeBinder binder)
