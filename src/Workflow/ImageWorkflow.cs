@@ -1,6 +1,9 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
 using BelveNex.Plugins.OCR.Actions;
 using BelveNex.Plugins.OCR.Binders.Image;
 using R = BelveNex.Resources.Plugins.OCR.R;
@@ -273,14 +276,14 @@ namespace BelveNex.Plugins.OCR.Workflow
         /// Captures the screen area that the step names into the file and returns that area. Kept apart from the checks
         /// because ScreenCaptureClient needs WPF, which compiling this method may load.
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [MethodImpl(MethodImplOptions.NoInlining)]
         private static Rectangle CaptureArea(CaptureScreenBinder capture, string file, System.Drawing.Imaging.ImageFormat format)
         {
             switch (capture.CaptureType)
             {
                 case CaptureType.VirtualScreen:
                     Capture.ScreenCaptureClient.CaptureVirtualScreen(file, format);
-                    return System.Windows.Forms.SystemInformation.VirtualScreen;
+                    return SystemInformation.VirtualScreen;
                 case CaptureType.SpecifiedDesktop:
                     Capture.ScreenCaptureClient.CaptureSpecificDesktop(file, format, capture.RDesktop);
                     return new Rectangle(int.Parse(Capture.ScreenCaptureClient.Left), int.Parse(Capture.ScreenCaptureClient.Top),
@@ -298,22 +301,22 @@ namespace BelveNex.Plugins.OCR.Workflow
                 default:
                     Capture.ScreenCaptureClient.CapturePrimaryScreen(file, format);
                     // CapturePrimaryScreen copies the primary screen's size from the virtual screen's top-left corner.
-                    return new Rectangle(System.Windows.Forms.SystemInformation.VirtualScreen.X, System.Windows.Forms.SystemInformation.VirtualScreen.Y,
+                    return new Rectangle(SystemInformation.VirtualScreen.X, SystemInformation.VirtualScreen.Y,
                         Convert.ToInt32(Capture.ScreenCaptureClient.primaryScreenWidth), Convert.ToInt32(Capture.ScreenCaptureClient.primaryScreenHeight));
             }
         }
 
-        [System.Runtime.InteropServices.DllImport("user32.dll")]
+        [DllImport("user32.dll")]
         private static extern IntPtr GetForegroundWindow();
 
-        [System.Runtime.InteropServices.DllImport("user32.dll")]
-        [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Bool)]
+        [DllImport("user32.dll")]
+        [return: MarshalAs(UnmanagedType.Bool)]
         private static extern bool GetWindowRect(IntPtr hWnd, out WindowRect rect);
 
         /// <summary>
         /// user32's RECT: a window's edges in screen coordinates.
         /// </summary>
-        [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential)]
+        [StructLayout(LayoutKind.Sequential)]
         private struct WindowRect
         {
             public int Left, Top, Right, Bottom;
