@@ -13,6 +13,8 @@ using R = BelveNex.Resources.Plugins.OCR.R;
 
 namespace BelveNex.Plugins.OCR.Workflow
 {
+    using ImageClient = ImageClient.ImageClient;
+
     /// <summary>
     /// The file options of the image activities: which source files a step selects, where each output goes,
     /// which outputs may be written, and the dataset of what was done.
@@ -120,7 +122,7 @@ namespace BelveNex.Plugins.OCR.Workflow
         /// </summary>
         public static void Save(Image image, ImageFormat format, string output)
         {
-            image.Save(output, (Path.HasExtension(output) ? ImageClient.ImageClient.GetImageFormat(output) : null) ?? format);
+            image.Save(output, (Path.HasExtension(output) ? ImageClient.GetImageFormat(output) : null) ?? format);
         }
 
         /// <summary>

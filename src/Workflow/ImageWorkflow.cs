@@ -12,6 +12,9 @@ namespace BelveNex.Plugins.OCR.Workflow
 {
     using ImageClient = ImageClient.ImageClient;
     using SkewMeter = ImageClient.SkewMeter;
+    using ConvolutionMatrix = ImageClient.ConvolutionMatrix;
+    using ImageFormat = System.Drawing.Imaging.ImageFormat;
+    using ScreenCaptureClient = Capture.ScreenCaptureClient;
 
     /// <summary>
     /// The runtime of the Image action: does the work of a step's binder through ImageClient and ScreenCaptureClient.
@@ -57,9 +60,9 @@ namespace BelveNex.Plugins.OCR.Workflow
                     });
                     break;
                 case ConvertBinder convert:
-                    if (!Directory.Exists(convert.RDestinationImage) && (!Path.HasExtension(convert.DestinationImage) || ImageClient.GetImageFormat(convert.DestinationImage) == null))
+                    if (!Directory.Exists(convert.RDestinationImage) && (!Path.HasExtension(convert.RDestinationImage) || ImageClient.GetImageFormat(convert.RDestinationImage) == null))
                         throw new ActivityException(ImageErrors.InvalidFormate, R.ImageNotValid);
-                    FileOptions.Process(convert, convert.RSourceImage, convert.DestinationImage, convert.Dataset, context, FileOptions.Transform(image => image));
+                    FileOptions.Process(convert, convert.RSourceImage, convert.RDestinationImage, convert.Dataset, context, FileOptions.Transform(image => image));
                     break;
                 case FilterBinder filter:
                     FileOptions.Process(filter, filter.RSourceImage, filter.RDestinationImage, filter.Dataset, context, FileOptions.Transform(image => Filter(filter, image)));
@@ -108,14 +111,17 @@ namespace BelveNex.Plugins.OCR.Workflow
                         ResizeTo(source, output, Math.Max(1, size.Width * resize.RPercentage / 100), Math.Max(1, size.Height * resize.RPercentage / 100));
                         break;
                     default:
-                        // The largest size whose saved file is at most DiskSize KB: halve the range of scales until it is narrow.
-                        double low = 0, high = 1;
-                        for (var i = 0; i < 12; i++)
+                        // The largest size whose saved file is at most DiskSize KB: full size first (the first scale of 0..2),
+                        // then halve the range of scales until it is narrow. The trials go to a temporary file, so the source stays as it is.
+                        double low = 0, high = 2;
+                        var trial = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + Path.GetExtension(output));
+                        for (var i = 0; i < 13 && low < 1; i++)
                         {
                             var scale = (low + high) / 2;
-                            ResizeTo(source, output, Math.Max(1, (int)(size.Width * scale)), Math.Max(1, (int)(size.Height * scale)));
-                            if (new FileInfo(output).Length <= diskSize * 1024L) low = scale; else high = scale;
+                            ResizeTo(source, trial, Math.Max(1, (int)(size.Width * scale)), Math.Max(1, (int)(size.Height * scale)));
+                            if (new FileInfo(trial).Length <= diskSize * 1024L) low = scale; else high = scale;
                         }
+                        File.Delete(trial);
                         ResizeTo(source, output, Math.Max(1, (int)(size.Width * low)), Math.Max(1, (int)(size.Height * low)));
                         break;
                 }
@@ -175,7 +181,7 @@ namespace BelveNex.Plugins.OCR.Workflow
         /// </summary>
         private static Bitmap Filter(FilterBinder filter, Bitmap image)
         {
-            var kernel = new OCR.ImageClient.ConvolutionMatrix(3) { Factor = 1, Offset = 0 };
+            var kernel = new ConvolutionMatrix(3) { Factor = 1, Offset = 0 };
             switch (filter.FilterType)
             {
                 case FilterType.Invert:
@@ -277,32 +283,32 @@ namespace BelveNex.Plugins.OCR.Workflow
         /// because ScreenCaptureClient needs WPF, which compiling this method may load.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private static Rectangle CaptureArea(CaptureScreenBinder capture, string file, System.Drawing.Imaging.ImageFormat format)
+        private static Rectangle CaptureArea(CaptureScreenBinder capture, string file, ImageFormat format)
         {
             switch (capture.CaptureType)
             {
                 case CaptureType.VirtualScreen:
-                    Capture.ScreenCaptureClient.CaptureVirtualScreen(file, format);
+                    ScreenCaptureClient.CaptureVirtualScreen(file, format);
                     return SystemInformation.VirtualScreen;
                 case CaptureType.SpecifiedDesktop:
-                    Capture.ScreenCaptureClient.CaptureSpecificDesktop(file, format, capture.RDesktop);
-                    return new Rectangle(int.Parse(Capture.ScreenCaptureClient.Left), int.Parse(Capture.ScreenCaptureClient.Top),
-                        int.Parse(Capture.ScreenCaptureClient.Width), int.Parse(Capture.ScreenCaptureClient.Height));
+                    ScreenCaptureClient.CaptureSpecificDesktop(file, format, capture.RDesktop);
+                    return new Rectangle(int.Parse(ScreenCaptureClient.Left), int.Parse(ScreenCaptureClient.Top),
+                        int.Parse(ScreenCaptureClient.Width), int.Parse(ScreenCaptureClient.Height));
                 case CaptureType.SpecifiedRegion:
                     var region = new Rectangle(capture.RLeft, capture.RTop, capture.RWidth, capture.RHight);
-                    Capture.ScreenCaptureClient.CaptureSpecificSize(file, format, region);
+                    ScreenCaptureClient.CaptureSpecificSize(file, format, region);
                     return region;
                 case CaptureType.ActiveWindow:
                     WindowRect rect;
                     GetWindowRect(GetForegroundWindow(), out rect);
                     var window = Rectangle.FromLTRB(rect.Left, rect.Top, rect.Right, rect.Bottom);
-                    Capture.ScreenCaptureClient.CaptureSpecificSize(file, format, window);
+                    ScreenCaptureClient.CaptureSpecificSize(file, format, window);
                     return window;
                 default:
-                    Capture.ScreenCaptureClient.CapturePrimaryScreen(file, format);
+                    ScreenCaptureClient.CapturePrimaryScreen(file, format);
                     // CapturePrimaryScreen copies the primary screen's size from the virtual screen's top-left corner.
                     return new Rectangle(SystemInformation.VirtualScreen.X, SystemInformation.VirtualScreen.Y,
-                        Convert.ToInt32(Capture.ScreenCaptureClient.primaryScreenWidth), Convert.ToInt32(Capture.ScreenCaptureClient.primaryScreenHeight));
+                        Convert.ToInt32(ScreenCaptureClient.primaryScreenWidth), Convert.ToInt32(ScreenCaptureClient.primaryScreenHeight));
             }
         }
 

@@ -32,14 +32,9 @@ namespace BelveNex.Plugins.OCR.Workflow
             var config = new OCRConfigConstruct
             {
                 Languages = ocr.RLanguages,
-                ExactCopy = ocr.ExactCopy,
-                PageSegMode = ocr.PageSegMode,
-                Top = region.Top,
-                Left = region.Left,
-                Width = region.Width,
-                Height = region.Height
+                ExactCopy = ocr.ExactCopy
             };
-            var pages = ocr.Page ?? string.Empty;
+            var pages = ocr.Page;
             var specified = pages.Contains(",") || pages.Contains("-");
             int pageNo = 0;
             if (!ocr.AllPage && !specified && !int.TryParse(pages, out pageNo))

@@ -518,7 +518,14 @@ namespace BelveNex.Plugins.OCR.ImageClient
         /// </summary>
         public static Bitmap RGB(Bitmap bmp, int red, int green, int blue)
         {
-            return Levels(bmp, v => v + red, v => v + green, v => v + blue);
+            byte[] r = new byte[256], g = new byte[256], b = new byte[256];
+            for (int v = 0; v < 256; v++)
+            {
+                r[v] = Clamp(v + red);
+                g[v] = Clamp(v + green);
+                b[v] = Clamp(v + blue);
+            }
+            return Levels(bmp, r, g, b);
         }
 
         /// <summary>
@@ -527,8 +534,14 @@ namespace BelveNex.Plugins.OCR.ImageClient
         /// </summary>
         public static Bitmap Gamma(Bitmap bmp, int red, int green, int blue)
         {
-            Func<int, Func<int, int>> gamma = value => v => (int)Math.Round(255.0 * Math.Pow(v / 255.0, Math.Pow(10.0, -value / 100.0)));
-            return Levels(bmp, gamma(red), gamma(green), gamma(blue));
+            byte[] r = new byte[256], g = new byte[256], b = new byte[256];
+            for (int v = 0; v < 256; v++)
+            {
+                r[v] = Clamp(Math.Round(255.0 * Math.Pow(v / 255.0, Math.Pow(10.0, -red / 100.0))));
+                g[v] = Clamp(Math.Round(255.0 * Math.Pow(v / 255.0, Math.Pow(10.0, -green / 100.0))));
+                b[v] = Clamp(Math.Round(255.0 * Math.Pow(v / 255.0, Math.Pow(10.0, -blue / 100.0))));
+            }
+            return Levels(bmp, r, g, b);
         }
 
         /// <summary>
@@ -546,33 +559,38 @@ namespace BelveNex.Plugins.OCR.ImageClient
         public static Bitmap Contrast(Bitmap bmp, int contrast)
         {
             double factor = Math.Pow((100.0 + contrast) / 100.0, 2);
-            Func<int, int> stretch = v => (int)Math.Round((v - 128) * factor + 128);
-            return Levels(bmp, stretch, stretch, stretch);
+            byte[] level = new byte[256];
+            for (int v = 0; v < 256; v++)
+                level[v] = Clamp(Math.Round((v - 128) * factor + 128));
+            return Levels(bmp, level, level, level);
         }
 
         /// <summary>
-        /// Returns a copy of the image whose red, green and blue values are mapped through the given functions, clamped to 0..255; alpha stays.
+        /// Returns a copy of the image whose red, green and blue values v are replaced by red[v], green[v] and blue[v]; alpha stays.
         /// </summary>
-        private static Bitmap Levels(Bitmap bmp, Func<int, int> red, Func<int, int> green, Func<int, int> blue)
+        private static Bitmap Levels(Bitmap bmp, byte[] red, byte[] green, byte[] blue)
         {
-            // 32bppArgb lies in memory as blue, green, red, alpha.
-            Func<int, int>[] maps = { blue, green, red };
-            byte[][] tables = new byte[3][];
-            for (int c = 0; c < 3; c++)
+            Bitmap ret = bmp.Clone(new Rectangle(0, 0, bmp.Width, bmp.Height), PixelFormat.Format32bppArgb);
+            BitmapData data = ret.LockBits(new Rectangle(0, 0, ret.Width, ret.Height), ImageLockMode.ReadWrite, PixelFormat.Format32bppArgb);
+
+            unsafe
             {
-                tables[c] = new byte[256];
-                for (int v = 0; v < 256; v++) tables[c][v] = (byte)Math.Max(0, Math.Min(255, maps[c](v)));
+                for (int y = 0; y < ret.Height; y++)
+                {
+                    // 32bppArgb lies in memory as blue, green, red, alpha.
+                    byte* p = (byte*)(void*)data.Scan0 + y * data.Stride;
+                    for (int x = 0; x < ret.Width; x++)
+                    {
+                        p[0] = blue[p[0]];
+                        p[1] = green[p[1]];
+                        p[2] = red[p[2]];
+                        p += 4;
+                    }
+                }
             }
-            return MapPixels(bmp, (pixels, stride, width, height, result) =>
-            {
-                for (int y = 0; y < height; y++)
-                    for (int x = 0; x < width; x++)
-                        for (int c = 0; c < 3; c++)
-                        {
-                            int i = y * stride + x * 4 + c;
-                            result[i] = tables[c][pixels[i]];
-                        }
-            });
+
+            ret.UnlockBits(data);
+            return ret;
         }
 
         /// <summary>
@@ -582,40 +600,47 @@ namespace BelveNex.Plugins.OCR.ImageClient
         /// </summary>
         internal static Bitmap Convolution(Bitmap bmp, ConvolutionMatrix m)
         {
-            return MapPixels(bmp, (pixels, stride, width, height, result) =>
+            Rectangle r = new Rectangle(0, 0, bmp.Width, bmp.Height);
+            Bitmap ret = bmp.Clone(r, PixelFormat.Format32bppArgb);
+            BitmapData srcData = bmp.LockBits(r, ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
+            BitmapData data = ret.LockBits(r, ImageLockMode.ReadWrite, PixelFormat.Format32bppArgb);
+            int stride = data.Stride;
+
+            unsafe
             {
-                for (int y = 0; y < height; y++)
-                    for (int x = 0; x < width; x++)
+                byte* pSrc = (byte*)(void*)srcData.Scan0;
+                byte* pRet = (byte*)(void*)data.Scan0;
+
+                for (int y = 0; y < bmp.Height; y++)
+                {
+                    for (int x = 0; x < bmp.Width; x++)
+                    {
                         for (int c = 0; c < 3; c++)
                         {
                             double sum = 0;
                             for (int i = 0; i < 3; i++)
+                            {
                                 for (int j = 0; j < 3; j++)
                                 {
-                                    int sy = Math.Min(Math.Max(y + i - 1, 0), height - 1);
-                                    int sx = Math.Min(Math.Max(x + j - 1, 0), width - 1);
-                                    sum += pixels[sy * stride + sx * 4 + c] * m.Matrix[i, j];
+                                    int sy = Math.Min(Math.Max(y + i - 1, 0), bmp.Height - 1);
+                                    int sx = Math.Min(Math.Max(x + j - 1, 0), bmp.Width - 1);
+                                    sum += pSrc[sy * stride + sx * 4 + c] * m.Matrix[i, j];
                                 }
-                            result[y * stride + x * 4 + c] = (byte)Math.Max(0, Math.Min(255, Math.Round(sum / m.Factor + m.Offset)));
+                            }
+                            pRet[y * stride + x * 4 + c] = Clamp(Math.Round(sum / m.Factor + m.Offset));
                         }
-            });
+                    }
+                }
+            }
+
+            ret.UnlockBits(data);
+            bmp.UnlockBits(srcData);
+            return ret;
         }
 
-        /// <summary>
-        /// Copies the image as 32bppArgb and hands its bytes (pixels, stride, width, height) to change, which writes the copy's bytes (last argument).
-        /// </summary>
-        private static Bitmap MapPixels(Bitmap bmp, Action<byte[], int, int, int, byte[]> change)
+        private static byte Clamp(double value)
         {
-            Rectangle r = new Rectangle(0, 0, bmp.Width, bmp.Height);
-            Bitmap ret = bmp.Clone(r, PixelFormat.Format32bppArgb);
-            BitmapData data = ret.LockBits(r, ImageLockMode.ReadWrite, PixelFormat.Format32bppArgb);
-            byte[] pixels = new byte[data.Stride * data.Height];
-            System.Runtime.InteropServices.Marshal.Copy(data.Scan0, pixels, 0, pixels.Length);
-            byte[] result = (byte[])pixels.Clone();
-            change(pixels, data.Stride, bmp.Width, bmp.Height, result);
-            System.Runtime.InteropServices.Marshal.Copy(result, 0, data.Scan0, result.Length);
-            ret.UnlockBits(data);
-            return ret;
+            return (byte)Math.Max(0, Math.Min(255, value));
         }
 
         public static Bitmap Invert(Bitmap bitmap, bool InvertAlpha)
