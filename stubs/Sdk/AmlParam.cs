@@ -86,7 +86,6 @@ namespace BelveNex.Plugins.Utilities.BL
         /// <summary>Writes the member's EnumMarkup Parameter, else its name.</summary>
         public void Set(string name, Enum value)
         {
-            if (value == null) { Remove(name); return; }
             string text = value.ToString();
             FieldInfo field = value.GetType().GetField(text, BindingFlags.Public | BindingFlags.Static);
             Set(name, (field != null ? MarkupParameter(field) : null) ?? text);

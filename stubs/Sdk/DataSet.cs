@@ -8,7 +8,7 @@ namespace BelveNex.Plugins.Types
     {
         public DataSet(params string[] columns)
         {
-            Columns = new List<string>(columns ?? new string[0]);
+            Columns = new List<string>(columns);
         }
 
         public IList<string> Columns { get; }
@@ -22,7 +22,7 @@ namespace BelveNex.Plugins.Types
         {
             public Row(params object[] values)
             {
-                Values = values ?? new object[0];
+                Values = values;
             }
 
             public object[] Values { get; }

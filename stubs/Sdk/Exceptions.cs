@@ -24,12 +24,7 @@ namespace BelveNex.Plugins
         public MissingRequiredParameterException() : base(1002, "A required parameter is missing.") { }
 
         public MissingRequiredParameterException(string parameterName)
-            : base(1002, $"The required parameter '{parameterName}' is missing.")
-        {
-            ParameterName = parameterName;
-        }
-
-        public string ParameterName { get; }
+            : base(1002, $"The required parameter '{parameterName}' is missing.") { }
     }
 
     public class VariableNotFoundException : BelveNexException
@@ -50,11 +45,6 @@ namespace BelveNex.Plugins
     /// <summary>An activity's own failure; Code is the enum member's number.</summary>
     public class ActivityException : BelveNexException
     {
-        public ActivityException(Enum code, string message) : base(Convert.ToInt32(code), message)
-        {
-            ErrorCode = code;
-        }
-
-        public Enum ErrorCode { get; }
+        public ActivityException(Enum code, string message) : base(Convert.ToInt32(code), message) { }
     }
 }

@@ -72,16 +72,7 @@ namespace Tesseract
         public static extern IntPtr pixReadMem(byte[] data, UIntPtr size);
 
         [DllImport(Lept, CallingConvention = CallingConvention.Cdecl)]
-        public static extern IntPtr pixRead(byte[] filename);
-
-        [DllImport(Lept, CallingConvention = CallingConvention.Cdecl)]
         public static extern void pixDestroy(ref IntPtr pix);
-
-        [DllImport(Lept, CallingConvention = CallingConvention.Cdecl)]
-        public static extern int pixGetWidth(IntPtr pix);
-
-        [DllImport(Lept, CallingConvention = CallingConvention.Cdecl)]
-        public static extern int pixGetHeight(IntPtr pix);
 
         // A NUL-terminated UTF-8 copy of the string.
         public static byte[] ToUtf8(string s)

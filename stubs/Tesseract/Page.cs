@@ -28,25 +28,15 @@ namespace Tesseract
         // The binarised image Tesseract works on; with a region set, that region only.
         public Pix GetThresholdedImage()
         {
-            var handle = Native.TessBaseAPIGetThresholdedImage(EngineHandle);
+            var handle = Native.TessBaseAPIGetThresholdedImage(_engine.Handle);
             if (handle == IntPtr.Zero) throw new TesseractException("Failed to get the thresholded image.");
             return new Pix(handle);
         }
 
-        private IntPtr EngineHandle
-        {
-            get
-            {
-                if (_engine == null || _engine.Handle == IntPtr.Zero) throw new ObjectDisposedException(nameof(Page));
-                return _engine.Handle;
-            }
-        }
-
         private void Recognize()
         {
-            var handle = EngineHandle;
             if (_recognized) return;
-            if (Native.TessBaseAPIRecognize(handle, IntPtr.Zero) != 0) throw new TesseractException("Failed to recognise the image.");
+            if (Native.TessBaseAPIRecognize(_engine.Handle, IntPtr.Zero) != 0) throw new TesseractException("Failed to recognise the image.");
             _recognized = true;
         }
 

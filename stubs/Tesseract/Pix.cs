@@ -21,27 +21,6 @@ namespace Tesseract
             return new Pix(handle);
         }
 
-        public static Pix LoadFromFile(string path)
-        {
-            if (path == null) throw new ArgumentNullException(nameof(path));
-            var handle = Native.pixRead(Native.ToUtf8(path));
-            if (handle == IntPtr.Zero) throw new IOException($"Leptonica could not read the image '{path}'.");
-            return new Pix(handle);
-        }
-
-        public int Width => Native.pixGetWidth(CheckedHandle);
-
-        public int Height => Native.pixGetHeight(CheckedHandle);
-
-        private IntPtr CheckedHandle
-        {
-            get
-            {
-                if (Handle == IntPtr.Zero) throw new ObjectDisposedException(nameof(Pix));
-                return Handle;
-            }
-        }
-
         public void Dispose()
         {
             if (Handle == IntPtr.Zero) return;

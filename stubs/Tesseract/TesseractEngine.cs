@@ -11,8 +11,6 @@ namespace Tesseract
         // datapath is the folder that holds <language>.traineddata (Tesseract 5 takes it as it is).
         public TesseractEngine(string datapath, string language, EngineMode engineMode)
         {
-            if (datapath == null) throw new ArgumentNullException(nameof(datapath));
-            if (language == null) throw new ArgumentNullException(nameof(language));
             Handle = Native.TessBaseAPICreate();
             if (Handle == IntPtr.Zero) throw new TesseractException("Failed to create the Tesseract engine.");
             if (Native.TessBaseAPIInit2(Handle, Native.ToUtf8(datapath), Native.ToUtf8(language), (int)engineMode) != 0)
@@ -29,9 +27,6 @@ namespace Tesseract
 
         private Page Process(Pix image, Rect? region, PageSegMode mode)
         {
-            if (Handle == IntPtr.Zero) throw new ObjectDisposedException(nameof(TesseractEngine));
-            if (image == null) throw new ArgumentNullException(nameof(image));
-            if (image.Handle == IntPtr.Zero) throw new ObjectDisposedException(nameof(Pix));
             if (_page != null) throw new InvalidOperationException("Only one page can be processed at a time: dispose the previous page first.");
 
             Native.TessBaseAPISetPageSegMode(Handle, (int)mode);
@@ -46,7 +41,7 @@ namespace Tesseract
         {
             if (_page != page) return;
             _page = null;
-            if (Handle != IntPtr.Zero) Native.TessBaseAPIClear(Handle);
+            Native.TessBaseAPIClear(Handle);
         }
 
         public void Dispose()

@@ -5,18 +5,12 @@ namespace Tesseract
 {
     public enum EngineMode
     {
-        TesseractOnly = 0,
-        LstmOnly = 1,
-        TesseractAndLstm = 2,
-        Default = 3
+        LstmOnly = 1
     }
 
     public enum PageSegMode
     {
-        OsdOnly = 0,
         AutoOsd = 1,
-        AutoOnly = 2,
-        Auto = 3,
         SingleColumn = 4,
         SingleBlockVertText = 5,
         SingleBlock = 6,
@@ -31,11 +25,8 @@ namespace Tesseract
 
     public enum PageIteratorLevel
     {
-        Block = 0,
-        Para = 1,
         TextLine = 2,
-        Word = 3,
-        Symbol = 4
+        Word = 3
     }
 
     public struct Rect
@@ -52,8 +43,6 @@ namespace Tesseract
         public int Y1 { get; }
         public int Width { get; }
         public int Height { get; }
-        public int X2 => X1 + Width;
-        public int Y2 => Y1 + Height;
     }
 
     public class TesseractException : Exception

@@ -1,6 +1,5 @@
 // Stand-in for the maker's utility library BelveNex.Utilities.v11: ImageManager and ExifOrientations,
 // reading the EXIF orientation tag (0x0112) and turning an image upright with System.Drawing.
-using System;
 using System.Drawing;
 using System.Linq;
 
@@ -25,7 +24,6 @@ namespace BelveNex.Utilities.v11
 
         public static ExifOrientations GetImageOrientation(Image img)
         {
-            if (img == null) throw new ArgumentNullException(nameof(img));
             if (!img.PropertyIdList.Contains(OrientationId)) return ExifOrientations.Unknown;
             var value = img.GetPropertyItem(OrientationId).Value;
             if (value == null || value.Length < 2) return ExifOrientations.Unknown;
