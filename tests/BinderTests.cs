@@ -4,7 +4,6 @@ using System.Reflection;
 using System.Xml.Linq;
 using BelveNex.Plugins.OCR.Activities.Image;
 using BelveNex.Plugins.OCR.Activities.OCR;
-using BelveNex.Plugins.Utilities.BL;
 using Xunit;
 
 namespace BelveNex.Plugins.OCR.Tests
@@ -103,18 +102,11 @@ namespace BelveNex.Plugins.OCR.Tests
         {
             Type binderType = activity.GetCustomAttribute<ActivityAttribute>().BinderType;
             string tag = XElement.Parse(step).Name.LocalName;
-            GenericBinder binder = Load(binderType, step);
+            GenericBinder binder = Steps.Load(binderType, step);
             Assert.Contains(described, Steps.Describe((ActivityInfo)Activator.CreateInstance(activity), binder));
             string written = Steps.Save(binder, tag);
             Assert.Equal(Params(saved), Params(written));
-            Assert.Equal(written, Steps.Save(Load(binderType, written), tag));
-        }
-
-        private static GenericBinder Load(Type binderType, string aml)
-        {
-            var binder = (GenericBinder)Activator.CreateInstance(binderType);
-            binder.Load(AmlParam.Parse(aml), new RunContext());
-            return binder;
+            Assert.Equal(written, Steps.Save(Steps.Load(binderType, written), tag));
         }
 
         /// <summary>The step's parameters, names upper-cased and sorted, so that order and case of names don't count.</summary>

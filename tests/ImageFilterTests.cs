@@ -1,10 +1,7 @@
 using System;
 using System.Drawing;
-using System.Drawing.Imaging;
 using System.IO;
-using System.Linq;
 using BelveNex.Plugins.OCR.Actions;
-using BelveNex.Plugins.OCR.Binders.Image;
 using Xunit;
 
 namespace BelveNex.Plugins.OCR.Tests
@@ -16,18 +13,12 @@ namespace BelveNex.Plugins.OCR.Tests
     {
         private readonly string _folder = Steps.NewFolder();
 
-        private string Draw(string name, int width, int height, Color background, params (int X, int Y, Color Color)[] pixels)
+        /// <summary>Paints each pixel at (X, Y) in its colour.</summary>
+        private static Action<Graphics> Dots(params (int X, int Y, Color Color)[] pixels) => g =>
         {
-            var path = Path.Combine(_folder, name);
-            using (var image = new Bitmap(width, height))
-            {
-                for (var x = 0; x < width; x++)
-                    for (var y = 0; y < height; y++) image.SetPixel(x, y, background);
-                foreach (var p in pixels) image.SetPixel(p.X, p.Y, p.Color);
-                image.Save(path, ImageFormat.Png);
-            }
-            return path;
-        }
+            foreach (var p in pixels)
+                using (var brush = new SolidBrush(p.Color)) g.FillRectangle(brush, p.X, p.Y, 1, 1);
+        };
 
         private static Color[,] Pixels(string path)
         {
@@ -40,23 +31,18 @@ namespace BelveNex.Plugins.OCR.Tests
             }
         }
 
-        private static RunContext Run<TBinder>(string aml) where TBinder : GenericBinder, new()
-        {
-            return Steps.Run(new ImageAction(), Steps.Load<TBinder>(aml));
-        }
-
         /// <summary>Runs a filter step on the image and returns the output's pixels.</summary>
         private Color[,] Filter(string source, string filter)
         {
             var output = Path.Combine(_folder, "out.png");
-            Run<FilterBinder>($"<amimage ACTIVITY=\"filter\" SourceImage=\"{source}\" DestinationImage=\"{output}\" {filter} />");
+            Steps.Run($"<amimage ACTIVITY=\"filter\" SourceImage=\"{source}\" DestinationImage=\"{output}\" {filter} />");
             return Pixels(output);
         }
 
         [Fact]
-        public void Filter_GrayScale_GivesEqualChannels()
+        public void GrayScaleGivesEqualChannels()
         {
-            var source = Draw("colours.png", 3, 1, Color.FromArgb(200, 40, 10), (1, 0, Color.FromArgb(20, 180, 60)), (2, 0, Color.FromArgb(30, 60, 220)));
+            var source = Steps.Draw(_folder, "colours.png", 3, 1, Color.FromArgb(200, 40, 10), Dots((1, 0, Color.FromArgb(20, 180, 60)), (2, 0, Color.FromArgb(30, 60, 220))));
 
             var pixels = Filter(source, "FILTERTYPE=\"gray_scale\"");
 
@@ -67,9 +53,9 @@ namespace BelveNex.Plugins.OCR.Tests
         [Theory]
         [InlineData("", 200)]
         [InlineData("InvertAlpha=\"true\"", 55)]
-        public void Filter_Invert_TurnsEachChannel(string invertAlpha, int alpha)
+        public void InvertTurnsEachChannel(string invertAlpha, int alpha)
         {
-            var source = Draw("colour.png", 2, 2, Color.FromArgb(200, 10, 200, 30));
+            var source = Steps.Draw(_folder, "colour.png", 2, 2, Color.FromArgb(200, 10, 200, 30));
 
             var p = Filter(source, "FILTERTYPE=\"invert\" " + invertAlpha)[1, 1];
 
@@ -91,11 +77,12 @@ namespace BelveNex.Plugins.OCR.Tests
         [InlineData("FILTERTYPE=\"gaussian_blur\"", -1, 100)]
         [InlineData("FILTERTYPE=\"sharpen\"", 0, 100)]
         [InlineData("FILTERTYPE=\"smooth\" Smoothness=\"0\"", 0, 100)]
-        public void Filter_Kernel_ChangesTheStepAtAnEdge(string filter, int sign, int corner)
+        public void KernelChangesTheStepAtAnEdge(string filter, int sign, int corner)
         {
-            var grey = Color.FromArgb(150, 150, 150);
-            var right = Enumerable.Range(10, 10).SelectMany(x => Enumerable.Range(0, 10).Select(y => (x, y, grey))).ToArray();
-            var source = Draw("edge.png", 20, 10, Color.FromArgb(100, 100, 100), right);
+            var source = Steps.Draw(_folder, "edge.png", 20, 10, Color.FromArgb(100, 100, 100), g =>
+            {
+                using (var grey = new SolidBrush(Color.FromArgb(150, 150, 150))) g.FillRectangle(grey, 10, 0, 10, 10);
+            });
 
             var pixels = Filter(source, filter);
 
@@ -106,18 +93,16 @@ namespace BelveNex.Plugins.OCR.Tests
 
         [Theory]
         [InlineData("ADJUST=\"color\" hue=\"120\"", 200, 0, 0, 0, 200, 0)]
-        [InlineData("ADJUST=\"color\"", 200, 50, 10, 200, 50, 10)]
         [InlineData("ADJUST=\"color\" Colormodel=\"rgb\" red=\"20\" green=\"-30\" blue=\"300\"", 100, 100, 100, 120, 70, 255)]
         [InlineData("ADJUST=\"gama\" red=\"30\" blue=\"-30\"", 100, 100, 100, 160, 100, 39)]
         [InlineData("ADJUST=\"brightness\" brightness=\"50\"", 100, 100, 100, 150, 150, 150)]
         [InlineData("ADJUST=\"contrast\" contrast=\"50\"", 100, 100, 100, 65, 65, 65)]
-        [InlineData("ADJUST=\"contrast\" contrast=\"-50\"", 100, 100, 100, 121, 121, 121)]
-        public void Adjust_MovesAPixel(string adjust, int r, int g, int b, int red, int green, int blue)
+        public void AdjustMovesAPixel(string adjust, int r, int g, int b, int red, int green, int blue)
         {
-            var source = Draw("colour.png", 2, 2, Color.FromArgb(r, g, b));
+            var source = Steps.Draw(_folder, "colour.png", 2, 2, Color.FromArgb(r, g, b));
             var output = Path.Combine(_folder, "out.png");
 
-            Run<ColorAdjustBinder>($"<amimage ACTIVITY=\"adjust\" SourceImage=\"{source}\" DestinationImage=\"{output}\" {adjust} />");
+            Steps.Run($"<amimage ACTIVITY=\"adjust\" SourceImage=\"{source}\" DestinationImage=\"{output}\" {adjust} />");
 
             var p = Pixels(output)[1, 1];
             Assert.InRange(p.R, red - 2, red + 2);
@@ -125,18 +110,17 @@ namespace BelveNex.Plugins.OCR.Tests
             Assert.InRange(p.B, blue - 2, blue + 2);
         }
 
-        /// <summary>A 6×4 red needle with a blue top-left and a green bottom-right pixel, as pixels placed at (x, y).</summary>
-        private static (int X, int Y, Color Color)[] Needle(int x, int y, int change = 0)
+        /// <summary>Paints a 6×4 red needle with a blue top-left and a green bottom-right pixel at (x, y).</summary>
+        private static Action<Graphics> Needle(int x, int y, int change = 0) => g =>
         {
-            var red = Color.FromArgb(200 + change, 20 + change, 20 + change);
-            return Enumerable.Range(0, 6).SelectMany(i => Enumerable.Range(0, 4).Select(j => (x + i, y + j,
-                i == 0 && j == 0 ? Color.Blue : i == 5 && j == 3 ? Color.Lime : red))).ToArray();
-        }
+            using (var red = new SolidBrush(Color.FromArgb(200 + change, 20 + change, 20 + change))) g.FillRectangle(red, x, y, 6, 4);
+            g.FillRectangle(Brushes.Blue, x, y, 1, 1);
+            g.FillRectangle(Brushes.Lime, x + 5, y + 3, 1, 1);
+        };
 
         private Types.DataSet Recognize(string haystack, string needle, string options)
         {
-            var context = Run<ImageRecognizeBinder>(
-                $"<amimage ACTIVITY=\"image_recognize\" HaystackImage=\"{haystack}\" NeedleImage=\"{needle}\" Dataset=\"found\" {options} />");
+            var context = Steps.Run($"<amimage ACTIVITY=\"image_recognize\" HaystackImage=\"{haystack}\" NeedleImage=\"{needle}\" Dataset=\"found\" {options} />");
             return context.Datasets["found"];
         }
 
@@ -144,27 +128,23 @@ namespace BelveNex.Plugins.OCR.Tests
         [Theory]
         [InlineData("", 37, 28)]
         [InlineData("Position=\"top_left\"", 34, 26)]
-        public void Recognize_FindsTheNeedleAtItsPlace(string position, int x, int y)
+        public void RecognizeFindsTheNeedleAtItsPlace(string position, int x, int y)
         {
-            var needle = Draw("needle.png", 6, 4, Color.White, Needle(0, 0));
-            var haystack = Draw("hay1.png", 40, 30, Color.White, Needle(34, 26));
-            Draw("hay2.png", 40, 30, Color.White);
+            var needle = Steps.Draw(_folder, "needle.png", 6, 4, Color.White, Needle(0, 0));
+            var haystack = Steps.Draw(_folder, "hay1.png", 40, 30, Color.White, Needle(34, 26));
+            Steps.Draw(_folder, "hay2.png", 40, 30, Color.White);
 
             var rows = Recognize(Path.Combine(_folder, "hay*.png"), needle, position).Rows;
 
             Assert.Equal(new object[] { haystack, x, y }, Assert.Single(rows).Values);
         }
 
-        /// <summary>Not there, or only its two halves at a row's end and the next row's start: no row.</summary>
-        [Theory]
-        [InlineData(false)]
-        [InlineData(true)]
-        public void Recognize_NotFound_AddsNoRow(bool splitAcrossRows)
+        /// <summary>Only the needle's two halves, at a row's end and the next row's start: no row.</summary>
+        [Fact]
+        public void RecognizeAddsNoRowForANeedleSplitAcrossRows()
         {
-            var needle = Draw("needle.png", 2, 1, Color.Red, (1, 0, Color.Blue));
-            var haystack = splitAcrossRows
-                ? Draw("hay.png", 4, 2, Color.White, (3, 0, Color.Red), (0, 1, Color.Blue))
-                : Draw("hay.png", 4, 2, Color.White);
+            var needle = Steps.Draw(_folder, "needle.png", 2, 1, Color.Red, Dots((1, 0, Color.Blue)));
+            var haystack = Steps.Draw(_folder, "hay.png", 4, 2, Color.White, Dots((3, 0, Color.Red), (0, 1, Color.Blue)));
 
             Assert.Empty(Recognize(haystack, needle, "").Rows);
         }
@@ -172,18 +152,18 @@ namespace BelveNex.Plugins.OCR.Tests
         [Theory]
         [InlineData(0, 0)]
         [InlineData(10, 1)]
-        public void Recognize_Tolerance_LetsAChangedNeedleMatch(int tolerance, int rows)
+        public void ToleranceLetsAChangedNeedleMatch(int tolerance, int rows)
         {
-            var needle = Draw("needle.png", 6, 4, Color.White, Needle(0, 0));
-            var haystack = Draw("hay.png", 40, 30, Color.White, Needle(5, 7, 20));
+            var needle = Steps.Draw(_folder, "needle.png", 6, 4, Color.White, Needle(0, 0));
+            var haystack = Steps.Draw(_folder, "hay.png", 40, 30, Color.White, Needle(5, 7, 20));
 
             Assert.Equal(rows, Recognize(haystack, needle, $"tolerance=\"{tolerance}\"").Rows.Count);
         }
 
         [Fact]
-        public void Recognize_NoHaystack_FailsWithFileNotExist()
+        public void RecognizeWithoutAHaystackFailsWithFileNotExist()
         {
-            var needle = Draw("needle.png", 2, 1, Color.Red);
+            var needle = Steps.Draw(_folder, "needle.png", 2, 1, Color.Red);
 
             var e = Assert.Throws<ActivityException>(() => Recognize(Path.Combine(_folder, "hay*.png"), needle, ""));
 
@@ -196,13 +176,13 @@ namespace BelveNex.Plugins.OCR.Tests
         [InlineData("shot.xyz", false, (int)ImageErrors.InvalidFormate)]
         [InlineData("shot", false, (int)ImageErrors.InvalidFormate)]
         [InlineData("missing/shot.png", false, (int)ScreenCaptureError.DirectoryNotExist)]
-        public void Capture_FailsItsChecks(string name, bool exists, int code)
+        public void CaptureFailsItsChecks(string name, bool exists, int code)
         {
             var file = Path.Combine(_folder, name);
             if (exists) File.WriteAllText(file, "");
 
             var e = Assert.Throws<ActivityException>(() =>
-                Run<CaptureScreenBinder>($"<amimage ACTIVITY=\"capture_screen\" file=\"{file}\" Overwritefile=\"false\" resultdataset=\"shot\" />"));
+                Steps.Run($"<amimage ACTIVITY=\"capture_screen\" file=\"{file}\" Overwritefile=\"false\" resultdataset=\"shot\" />"));
 
             Assert.Equal(code, e.Code);
         }

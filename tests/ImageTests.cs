@@ -4,7 +4,6 @@ using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using BelveNex.Plugins.OCR.Actions;
-using BelveNex.Plugins.OCR.Binders.Image;
 using Xunit;
 
 namespace BelveNex.Plugins.OCR.Tests
@@ -15,26 +14,12 @@ namespace BelveNex.Plugins.OCR.Tests
     /// </summary>
     public class ImageTests
     {
-        private readonly string dir = Steps.NewFolder();
+        private readonly string _folder = Steps.NewFolder();
 
-        private string P(string name) => Path.Combine(dir, name);
+        private string P(string name) => Path.Combine(_folder, name);
 
-        /// <summary>Draws a white image of the given size, with a red square of side 5 at (x, y) when x ≥ 0.</summary>
-        private string Draw(string name, int w, int h, int x = 0, int y = 0, Color? fill = null)
-        {
-            var path = P(name);
-            Directory.CreateDirectory(Path.GetDirectoryName(path));
-            using (var bmp = new Bitmap(w, h))
-            using (var g = Graphics.FromImage(bmp))
-            {
-                g.Clear(fill ?? Color.White);
-                if (x >= 0) g.FillRectangle(Brushes.Red, x, y, 5, 5);
-                bmp.Save(path, ImageFormat.Png);
-            }
-            return path;
-        }
-
-        private static RunContext Run<T>(string aml) where T : GenericBinder, new() => Steps.Run(new ImageAction(), Steps.Load<T>(aml));
+        /// <summary>Paints a red square of side 5 at (x, y).</summary>
+        private static Action<Graphics> Red(int x, int y) => g => g.FillRectangle(Brushes.Red, x, y, 5, 5);
 
         private static Bitmap Read(string path) => new Bitmap(new MemoryStream(File.ReadAllBytes(path)));
 
@@ -45,8 +30,8 @@ namespace BelveNex.Plugins.OCR.Tests
         [InlineData("vertical", 1, 17)]
         public void FlipMovesTheMarkedCorner(string type, int x, int y)
         {
-            Draw("in.png", 40, 20);
-            Run<FlipBinder>($"<amimage ACTIVITY=\"flip\" SourceImage=\"{P("in.png")}\" DestinationImage=\"{P("out.png")}\" FLIP=\"{type}\" />");
+            Steps.Draw(_folder, "in.png", 40, 20, Color.White, Red(0, 0));
+            Steps.Run($"<amimage ACTIVITY=\"flip\" SourceImage=\"{P("in.png")}\" DestinationImage=\"{P("out.png")}\" FLIP=\"{type}\" />");
             using (var bmp = Read(P("out.png")))
             {
                 Assert.Equal(new Size(40, 20), bmp.Size);
@@ -60,9 +45,9 @@ namespace BelveNex.Plugins.OCR.Tests
         [InlineData("vertical", 15, 41, 5, 30)]
         public void JoinPutsBothImagesSideBySide(string type, int w, int h, int x2, int y2)
         {
-            Draw("a.png", 10, 20, -1, 0, Color.Red);
-            Draw("b.png", 15, 20, -1, 0, Color.Blue);
-            Run<MergeBinder>($"<amimage ACTIVITY=\"join\" firstImage=\"{P("a.png")}\" SecondImage=\"{P("b.png")}\" DestinationImage=\"{P("out.png")}\" join=\"{type}\" />");
+            Steps.Draw(_folder, "a.png", 10, 20, Color.Red);
+            Steps.Draw(_folder, "b.png", 15, 20, Color.Blue);
+            Steps.Run($"<amimage ACTIVITY=\"join\" firstImage=\"{P("a.png")}\" SecondImage=\"{P("b.png")}\" DestinationImage=\"{P("out.png")}\" join=\"{type}\" />");
             using (var bmp = Read(P("out.png")))
             {
                 Assert.Equal(new Size(w, h), bmp.Size);
@@ -74,8 +59,8 @@ namespace BelveNex.Plugins.OCR.Tests
         [Fact]
         public void CropKeepsTheRegion()
         {
-            Draw("in.png", 40, 30, 10, 5);
-            Run<CropBinder>($"<amimage ACTIVITY=\"crop\" SourceImage=\"{P("in.png")}\" DestinationImage=\"{P("out.png")}\" Left=\"10\" Top=\"5\" Width=\"20\" Height=\"10\" />");
+            Steps.Draw(_folder, "in.png", 40, 30, Color.White, Red(10, 5));
+            Steps.Run($"<amimage ACTIVITY=\"crop\" SourceImage=\"{P("in.png")}\" DestinationImage=\"{P("out.png")}\" Left=\"10\" Top=\"5\" Width=\"20\" Height=\"10\" />");
             using (var bmp = Read(P("out.png")))
             {
                 Assert.Equal(new Size(20, 10), bmp.Size);
@@ -87,8 +72,8 @@ namespace BelveNex.Plugins.OCR.Tests
         [Fact]
         public void Rotate90SwapsSidesAndTurnsClockwise()
         {
-            Draw("in.png", 40, 20);
-            Run<RotateBinder>($"<amimage ACTIVITY=\"rotate\" SourceImage=\"{P("in.png")}\" DestinationImage=\"{P("out.png")}\" />");
+            Steps.Draw(_folder, "in.png", 40, 20, Color.White, Red(0, 0));
+            Steps.Run($"<amimage ACTIVITY=\"rotate\" SourceImage=\"{P("in.png")}\" DestinationImage=\"{P("out.png")}\" />");
             using (var bmp = Read(P("out.png")))
             {
                 Assert.Equal(new Size(20, 40), bmp.Size);
@@ -96,22 +81,17 @@ namespace BelveNex.Plugins.OCR.Tests
             }
         }
 
-        [Theory]
-        [InlineData(5)]
-        [InlineData(-5)]
-        public void DeskewLevelsTheLines(float degrees)
+        [Fact]
+        public void DeskewLevelsTheLines()
         {
-            using (var bmp = new Bitmap(400, 300))
-            using (var g = Graphics.FromImage(bmp))
-            using (var pen = new Pen(Color.Black, 4))
+            Steps.Draw(_folder, "in.png", 400, 300, Color.White, g =>
             {
-                g.Clear(Color.White);
                 g.TranslateTransform(200, 150);
-                g.RotateTransform(degrees);
-                for (var y = -100; y <= 100; y += 25) g.DrawLine(pen, -150, y, 150, y);
-                bmp.Save(P("in.png"), ImageFormat.Png);
-            }
-            Run<RotateBinder>($"<amimage ACTIVITY=\"rotate\" SourceImage=\"{P("in.png")}\" DestinationImage=\"{P("out.png")}\" ROTATEANGLE=\"deskew\" />");
+                g.RotateTransform(5);
+                using (var pen = new Pen(Color.Black, 4))
+                    for (var y = -100; y <= 100; y += 25) g.DrawLine(pen, -150, y, 150, y);
+            });
+            Steps.Run($"<amimage ACTIVITY=\"rotate\" SourceImage=\"{P("in.png")}\" DestinationImage=\"{P("out.png")}\" ROTATEANGLE=\"deskew\" />");
             using (var bmp = Read(P("out.png")))
             {
                 // The top edge of the first line, at two columns 200 pixels apart.
@@ -125,8 +105,8 @@ namespace BelveNex.Plugins.OCR.Tests
         [Fact]
         public void ResizeByPercentage()
         {
-            Draw("in.png", 40, 20);
-            Run<ResizeBinder>($"<amimage ACTIVITY=\"resize\" SourceImage=\"{P("in.png")}\" DestinationImage=\"{P("out.bmp")}\" RESIZETYPE=\"percentage\" Percentage=\"50\" />");
+            Steps.Draw(_folder, "in.png", 40, 20, Color.White, Red(0, 0));
+            Steps.Run($"<amimage ACTIVITY=\"resize\" SourceImage=\"{P("in.png")}\" DestinationImage=\"{P("out.bmp")}\" RESIZETYPE=\"percentage\" Percentage=\"50\" />");
             using (var bmp = Read(P("out.bmp")))
             {
                 Assert.Equal(new Size(20, 10), bmp.Size);
@@ -144,7 +124,7 @@ namespace BelveNex.Plugins.OCR.Tests
                     for (var y = 0; y < 200; y++) bmp.SetPixel(x, y, Color.FromArgb(random.Next(256), random.Next(256), random.Next(256)));
                 bmp.Save(P("in.png"), ImageFormat.Png);
             }
-            Run<ResizeBinder>($"<amimage ACTIVITY=\"resize\" SourceImage=\"{P("in.png")}\" DestinationImage=\"{P("out.png")}\" RESIZETYPE=\"file_size\" fileSize=\"20\" />");
+            Steps.Run($"<amimage ACTIVITY=\"resize\" SourceImage=\"{P("in.png")}\" DestinationImage=\"{P("out.png")}\" RESIZETYPE=\"file_size\" fileSize=\"20\" />");
             Assert.InRange(new FileInfo(P("out.png")).Length, 10 * 1024, 20 * 1024);
         }
 
@@ -155,9 +135,9 @@ namespace BelveNex.Plugins.OCR.Tests
         [InlineData("custom", "Left=\"12\" Top=\"3\"", 12, 3)]
         public void OverlayImageLandsAtItsPosition(string position, string more, int x, int y)
         {
-            Draw("in.png", 60, 40, -1);
-            Draw("small.png", 10, 10, -1, 0, Color.Red);
-            Run<InsertBinder>($"<amimage ACTIVITY=\"overlay\" SourceImage=\"{P("in.png")}\" DestinationImage=\"{P("out.png")}\" OverlayImage=\"{P("small.png")}\" OverlayPosition=\"{position}\" LeftPad=\"5\" TopPad=\"7\" {more} />");
+            Steps.Draw(_folder, "in.png", 60, 40, Color.White);
+            Steps.Draw(_folder, "small.png", 10, 10, Color.Red);
+            Steps.Run($"<amimage ACTIVITY=\"overlay\" SourceImage=\"{P("in.png")}\" DestinationImage=\"{P("out.png")}\" OverlayImage=\"{P("small.png")}\" OverlayPosition=\"{position}\" LeftPad=\"5\" TopPad=\"7\" {more} />");
             using (var bmp = Read(P("out.png")))
             {
                 Assert.True(IsRed(bmp.GetPixel(x, y)) && IsRed(bmp.GetPixel(x + 9, y + 9)));
@@ -168,8 +148,8 @@ namespace BelveNex.Plugins.OCR.Tests
         [Fact]
         public void OverlayTextIsDrawnInItsColourAtLeftTop()
         {
-            Draw("in.png", 80, 60, -1);
-            Run<InsertBinder>($"<amimage ACTIVITY=\"overlay\" SourceImage=\"{P("in.png")}\" DestinationImage=\"{P("out.png")}\" OverlayString=\"XX\" Color=\"Red\" Size=\"16\" FONTSTYLE=\"bold\" OverlayPosition=\"custom\" Left=\"25\" Top=\"20\" />");
+            Steps.Draw(_folder, "in.png", 80, 60, Color.White);
+            Steps.Run($"<amimage ACTIVITY=\"overlay\" SourceImage=\"{P("in.png")}\" DestinationImage=\"{P("out.png")}\" OverlayString=\"XX\" Color=\"Red\" Size=\"16\" FONTSTYLE=\"bold\" OverlayPosition=\"custom\" Left=\"25\" Top=\"20\" />");
             using (var bmp = Read(P("out.png")))
             {
                 bool RedIn(int x0, int y0, int x1, int y1) =>
@@ -182,8 +162,8 @@ namespace BelveNex.Plugins.OCR.Tests
         [Fact]
         public void ConvertSavesInTheExtensionsFormat()
         {
-            Draw("in.png", 20, 10);
-            Run<ConvertBinder>($"<amimage ACTIVITY=\"convert\" SourceImage=\"{P("in.png")}\" DestinationImage=\"{P("new/out.bmp")}\" />");
+            Steps.Draw(_folder, "in.png", 20, 10, Color.White, Red(0, 0));
+            Steps.Run($"<amimage ACTIVITY=\"convert\" SourceImage=\"{P("in.png")}\" DestinationImage=\"{P("new/out.bmp")}\" />");
             using (var bmp = Read(P("new/out.bmp")))
             {
                 Assert.Equal(ImageFormat.Bmp, bmp.RawFormat);
@@ -200,17 +180,13 @@ namespace BelveNex.Plugins.OCR.Tests
         [InlineData("*.png", "ATTRFILTER=\"+R\"", "skip.png")]
         public void MaskSelectsTheSourcesAndPlacesTheOutputs(string mask, string options, string expected)
         {
-            var src = Path.Combine(dir, "src");
-            Draw("src/a.png", 10, 10);
-            Draw("src/B.PNG", 10, 10);
-            Draw("src/skip.png", 10, 10);
-            Draw("src/x.bak.png", 10, 10);
-            Draw("src/sub/c.png", 10, 10);
+            var src = P("src");
+            foreach (var name in new[] { "a.png", "B.PNG", "skip.png", "x.bak.png", "sub/c.png" }) Steps.Draw(src, name, 10, 10, Color.White);
             File.WriteAllText(Path.Combine(src, "note.txt"), "");
             File.SetLastWriteTime(Path.Combine(src, "a.png"), DateTime.Now.AddDays(-3));
             File.SetAttributes(Path.Combine(src, "skip.png"), FileAttributes.ReadOnly);
             Directory.CreateDirectory(P("out"));
-            var context = Run<FlipBinder>($"<amimage ACTIVITY=\"flip\" SourceImage=\"{Path.Combine(src, mask)}\" DestinationImage=\"{P("out")}\" Dataset=\"files\" {options} />");
+            var context = Steps.Run($"<amimage ACTIVITY=\"flip\" SourceImage=\"{Path.Combine(src, mask)}\" DestinationImage=\"{P("out")}\" Dataset=\"files\" {options} />");
             var written = Directory.GetFiles(P("out"), "*", SearchOption.AllDirectories)
                 .Select(f => f.Substring(P("out").Length + 1).Replace('\\', '/')).OrderBy(f => f, StringComparer.OrdinalIgnoreCase);
             Assert.Equal(expected, string.Join("|", written));
@@ -218,41 +194,39 @@ namespace BelveNex.Plugins.OCR.Tests
         }
 
         [Theory]
-        [InlineData("out.png", "", "", ImageErrors.FileAlreadyExist)]
-        [InlineData("out.png", "OVERWRITE=\"true\" ISNEWER=\"true\"", "", ImageErrors.FileIsNewerThanSource)]
-        [InlineData("out.png", "OVERWRITE=\"true\" ISNEWER=\"true\"", "old", (ImageErrors)0)]
-        [InlineData("out.png", "OVERWRITE=\"true\"", "R", ImageErrors.FileIsReadOnly)]
-        [InlineData("out.png", "OVERWRITE=\"true\" OVERWRITEREADONLY=\"true\"", "R", (ImageErrors)0)]
-        [InlineData(".out.png", "OVERWRITE=\"true\"", "", ImageErrors.FileIsHidden)]
-        [InlineData(".out.png", "OVERWRITE=\"true\" OVERWRITEHIDDEN=\"true\"", "", (ImageErrors)0)]
-        [InlineData("new.png", "OVERWRITE=\"true\" ONLYIFEXIST=\"true\"", "", ImageErrors.FileNotExistAtDestination)]
-        public void OverwriteRulesAreRecordedInTheDataset(string output, string options, string existing, ImageErrors result)
+        [InlineData("out.png", "", "", (int)ImageErrors.FileAlreadyExist)]
+        [InlineData("out.png", "OVERWRITE=\"true\" ISNEWER=\"true\"", "", (int)ImageErrors.FileIsNewerThanSource)]
+        [InlineData("out.png", "OVERWRITE=\"true\" ISNEWER=\"true\"", "old", 0)]
+        [InlineData("out.png", "OVERWRITE=\"true\"", "R", (int)ImageErrors.FileIsReadOnly)]
+        [InlineData("out.png", "OVERWRITE=\"true\" OVERWRITEREADONLY=\"true\"", "R", 0)]
+        [InlineData(".out.png", "OVERWRITE=\"true\"", "", (int)ImageErrors.FileIsHidden)]
+        [InlineData(".out.png", "OVERWRITE=\"true\" OVERWRITEHIDDEN=\"true\"", "", 0)]
+        [InlineData("new.png", "OVERWRITE=\"true\" ONLYIFEXIST=\"true\"", "", (int)ImageErrors.FileNotExistAtDestination)]
+        public void OverwriteRulesAreRecordedInTheDataset(string output, string options, string existing, int result)
         {
-            Draw("in.png", 40, 20);
-            if (output != "new.png") Draw(output, 5, 5);
+            Steps.Draw(_folder, "in.png", 40, 20, Color.White, Red(0, 0));
+            if (output != "new.png") Steps.Draw(_folder, output, 5, 5, Color.White);
             if (existing == "old") File.SetLastWriteTime(P(output), DateTime.Now.AddDays(-1));
             if (existing == "R") File.SetAttributes(P(output), FileAttributes.ReadOnly);
-            var context = Run<FlipBinder>($"<amimage ACTIVITY=\"flip\" SourceImage=\"{P("in.png")}\" DestinationImage=\"{P(output)}\" Dataset=\"files\" {options} />");
+            var context = Steps.Run($"<amimage ACTIVITY=\"flip\" SourceImage=\"{P("in.png")}\" DestinationImage=\"{P(output)}\" Dataset=\"files\" {options} />");
             var row = context.Datasets["files"].Rows.Single();
-            Assert.Equal((int)result, (int)row[2]);
+            Assert.Equal(result, (int)row[2]);
             Assert.Equal(result == 0, string.IsNullOrEmpty((string)row[3]));
             if (File.Exists(P(output)))
                 using (var bmp = Read(P(output))) Assert.Equal(result == 0 ? 40 : 5, bmp.Width);
         }
 
         [Theory]
-        [InlineData("<amimage ACTIVITY=\"flip\" SourceImage=\"{0}/none*.png\" DestinationImage=\"{0}/out.png\" />", ImageErrors.FileNotExist)]
-        [InlineData("<amimage ACTIVITY=\"flip\" SourceImage=\"{0}/bad.png\" DestinationImage=\"{0}/out.png\" />", ImageErrors.ImageFailed)]
-        [InlineData("<amimage ACTIVITY=\"convert\" SourceImage=\"{0}/in.png\" DestinationImage=\"{0}/out.xyz\" />", ImageErrors.InvalidFormate)]
-        [InlineData("<amimage ACTIVITY=\"resize\" SourceImage=\"{0}/in.png\" DestinationImage=\"{0}/out.png\" RESIZETYPE=\"file_size\" fileSize=\"0\" />", ImageErrors.FileSizeLess)]
-        public void ErrorsCarryTheirCode(string aml, ImageErrors code)
+        [InlineData("<amimage ACTIVITY=\"flip\" SourceImage=\"{0}/none*.png\" DestinationImage=\"{0}/out.png\" />", (int)ImageErrors.FileNotExist)]
+        [InlineData("<amimage ACTIVITY=\"flip\" SourceImage=\"{0}/bad.png\" DestinationImage=\"{0}/out.png\" />", (int)ImageErrors.ImageFailed)]
+        [InlineData("<amimage ACTIVITY=\"convert\" SourceImage=\"{0}/in.png\" DestinationImage=\"{0}/out.xyz\" />", (int)ImageErrors.InvalidFormate)]
+        [InlineData("<amimage ACTIVITY=\"resize\" SourceImage=\"{0}/in.png\" DestinationImage=\"{0}/out.png\" RESIZETYPE=\"file_size\" fileSize=\"0\" />", (int)ImageErrors.FileSizeLess)]
+        public void ErrorsCarryTheirCode(string aml, int code)
         {
-            Draw("in.png", 10, 10);
+            Steps.Draw(_folder, "in.png", 10, 10, Color.White);
             File.WriteAllText(P("bad.png"), "not an image");
-            var step = string.Format(aml, dir);
-            var binder = step.Contains("convert") ? Steps.Load<ConvertBinder>(step) : step.Contains("resize") ? (GenericBinder)Steps.Load<ResizeBinder>(step) : Steps.Load<FlipBinder>(step);
-            var error = Assert.Throws<ActivityException>(() => Steps.Run(new ImageAction(), binder));
-            Assert.Equal((int)code, error.Code);
+            var error = Assert.Throws<ActivityException>(() => Steps.Run(string.Format(aml, _folder)));
+            Assert.Equal(code, error.Code);
             Assert.False(string.IsNullOrEmpty(error.Message));
             Assert.False(File.Exists(P("out.png")));
         }

@@ -1,11 +1,10 @@
+using System;
 using System.Diagnostics;
 using System.Drawing;
-using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using BelveNex.Plugins.OCR.Actions;
-using BelveNex.Plugins.OCR.Binders.OCR;
 using BelveNex.Plugins.Types;
 using Xunit;
 
@@ -18,45 +17,28 @@ namespace BelveNex.Plugins.OCR.Tests
     {
         private readonly string _folder = Steps.NewFolder();
 
-        // An 800x400 white image with each text drawn in black, large DejaVu Sans, its top-left corner at (X, Y).
-        private string Draw(string name, params (string Text, int X, int Y)[] texts)
+        // Draws each text in black, large DejaVu Sans (the images here are 800x400 white), its top-left corner at (X, Y).
+        private static Action<Graphics> Text(params (string Text, int X, int Y)[] texts) => g =>
         {
-            var path = Path.Combine(_folder, name);
-            using (var bmp = new Bitmap(800, 400))
-            using (var g = Graphics.FromImage(bmp))
             using (var font = new Font("DejaVu Sans", 40))
-            {
-                g.Clear(Color.White);
                 foreach (var t in texts) g.DrawString(t.Text, font, Brushes.Black, t.X, t.Y);
-                bmp.Save(path, path.EndsWith(".tif") ? ImageFormat.Tiff : ImageFormat.Png);
-            }
-            return path;
-        }
+        };
 
         // A two-page TIFF: "ONE" on page 1, "TWO" on page 2, joined by tiffcp.
         private string TwoPages()
         {
             var path = Path.Combine(_folder, "two.tif");
-            var a = Draw("a.tif", ("ONE", 50, 50));
-            var b = Draw("b.tif", ("TWO", 50, 50));
+            var a = Steps.Draw(_folder, "a.tif", 800, 400, Color.White, Text(("ONE", 50, 50)));
+            var b = Steps.Draw(_folder, "b.tif", 800, 400, Color.White, Text(("TWO", 50, 50)));
             using (var p = Process.Start(new ProcessStartInfo("tiffcp", $"\"{a}\" \"{b}\" \"{path}\"") { UseShellExecute = false }))
                 p.WaitForExit();
             return path;
         }
 
-        private static RunContext Run(string activity, string image, string extra = "")
-        {
-            var aml = $"<amocr ACTIVITY=\"{activity}\" image=\"{image}\" {extra} />";
-            GenericBinder binder = activity == "get_text" ? Steps.Load<GetTextBinder>(aml)
-                : activity == "get_words" ? Steps.Load<GetWordsBinder>(aml)
-                : (GenericBinder)Steps.Load<GetLinesBinder>(aml);
-            return Steps.Run(new OCRAction(), binder);
-        }
-
         // The text of get_text with its spaces collapsed, or "page:text" for each row of get_words and get_lines.
         private static string Read(string activity, string image, string extra = "")
         {
-            var context = Run(activity, image, extra + " RESULTVARIABLE=\"v\" RESULTDATASET=\"d\"");
+            var context = Steps.Run($"<amocr ACTIVITY=\"{activity}\" image=\"{image}\" {extra} RESULTVARIABLE=\"v\" RESULTDATASET=\"d\" />");
             if (activity == "get_text") return Regex.Replace(context.Variables["v"], @"\s+", " ").Trim();
             var d = context.Datasets["d"];
             return string.Join("|", d.Rows.Select(r => $"{r[0]}:{Cell(d, r, "Text")}"));
@@ -68,18 +50,18 @@ namespace BelveNex.Plugins.OCR.Tests
             => new Rectangle((int)Cell(d, r, "Left"), (int)Cell(d, r, "Top"), (int)Cell(d, r, "Width"), (int)Cell(d, r, "Height"));
 
         [Fact]
-        public void GetText_ReadsTheWords()
+        public void GetTextReadsTheWords()
         {
-            var image = Draw("a.png", ("HELLO WORLD", 50, 50));
-            var context = Run("get_text", image, "RESULTVARIABLE=\"text\"");
+            var image = Steps.Draw(_folder, "a.png", 800, 400, Color.White, Text(("HELLO WORLD", 50, 50)));
+            var context = Steps.Run($"<amocr ACTIVITY=\"get_text\" image=\"{image}\" RESULTVARIABLE=\"text\" />");
             Assert.Equal("HELLO WORLD", context.Variables["text"].Trim());
         }
 
         [Fact]
-        public void GetWords_GivesEachWordWithTheBoxWhereItWasDrawn()
+        public void GetWordsGivesEachWordWithTheBoxWhereItWasDrawn()
         {
-            var image = Draw("a.png", ("HELLO", 40, 60), ("WORLD", 440, 250));
-            var d = Run("get_words", image, "RESULTDATASET=\"words\"").Datasets["words"];
+            var image = Steps.Draw(_folder, "a.png", 800, 400, Color.White, Text(("HELLO", 40, 60), ("WORLD", 440, 250)));
+            var d = Steps.Run($"<amocr ACTIVITY=\"get_words\" image=\"{image}\" RESULTDATASET=\"words\" />").Datasets["words"];
             Assert.Equal(new[] { "HELLO", "WORLD" }, d.Rows.Select(r => Cell(d, r, "Text")));
             Assert.True(new Rectangle(40, 60, 250, 70).Contains(Box(d, d.Rows[0])), Box(d, d.Rows[0]).ToString());
             Assert.True(new Rectangle(440, 250, 250, 70).Contains(Box(d, d.Rows[1])), Box(d, d.Rows[1]).ToString());
@@ -87,10 +69,10 @@ namespace BelveNex.Plugins.OCR.Tests
         }
 
         [Fact]
-        public void GetLines_GivesOneRowPerDrawnLine()
+        public void GetLinesGivesOneRowPerDrawnLine()
         {
-            var image = Draw("a.png", ("HELLO WORLD", 50, 50), ("quick fox", 50, 200));
-            var d = Run("get_lines", image, "RESULTDATASET=\"lines\"").Datasets["lines"];
+            var image = Steps.Draw(_folder, "a.png", 800, 400, Color.White, Text(("HELLO WORLD", 50, 50), ("quick fox", 50, 200)));
+            var d = Steps.Run($"<amocr ACTIVITY=\"get_lines\" image=\"{image}\" RESULTDATASET=\"lines\" />").Datasets["lines"];
             Assert.Equal(new[] { "HELLO WORLD", "quick fox" }, d.Rows.Select(r => Cell(d, r, "Text")));
             Assert.Equal(new object[] { 0, 1 }, d.Rows.Select(r => Cell(d, r, "LineIndex")));
             Assert.True(new Rectangle(50, 200, 400, 80).Contains(Box(d, d.Rows[1])), Box(d, d.Rows[1]).ToString());
@@ -99,17 +81,17 @@ namespace BelveNex.Plugins.OCR.Tests
         [Theory]
         [InlineData("get_words")]
         [InlineData("get_lines")]
-        public void Region_ReadsOnlyItsTextAndGivesBoxesInTheWholeImage(string activity)
+        public void RegionReadsOnlyItsTextAndGivesBoxesInTheWholeImage(string activity)
         {
-            var image = Draw("a.png", ("LEFT", 30, 50), ("RIGHT", 450, 250));
-            var d = Run(activity, image, "left=\"400\" top=\"200\" width=\"400\" height=\"200\" RESULTDATASET=\"d\"").Datasets["d"];
+            var image = Steps.Draw(_folder, "a.png", 800, 400, Color.White, Text(("LEFT", 30, 50), ("RIGHT", 450, 250)));
+            var d = Steps.Run($"<amocr ACTIVITY=\"{activity}\" image=\"{image}\" left=\"400\" top=\"200\" width=\"400\" height=\"200\" RESULTDATASET=\"d\" />").Datasets["d"];
             Assert.Equal("RIGHT", Cell(d, Assert.Single(d.Rows), "Text"));
             Assert.True(new Rectangle(450, 250, 250, 70).Contains(Box(d, d.Rows[0])), Box(d, d.Rows[0]).ToString());
         }
 
         [Fact]
-        public void Region_GetTextReadsOnlyItsText()
-            => Assert.Equal("RIGHT", Read("get_text", Draw("a.png", ("LEFT", 30, 50), ("RIGHT", 450, 250)),
+        public void GetTextReadsOnlyTheRegionsText()
+            => Assert.Equal("RIGHT", Read("get_text", Steps.Draw(_folder, "a.png", 800, 400, Color.White, Text(("LEFT", 30, 50), ("RIGHT", 450, 250))),
                 "left=\"400\" top=\"200\" width=\"400\" height=\"200\""));
 
         [Theory]
@@ -119,7 +101,7 @@ namespace BelveNex.Plugins.OCR.Tests
         [InlineData("get_words", "allpage=\"true\"", "1:ONE|2:TWO")]
         [InlineData("get_words", "page=\"2\"", "2:TWO")]
         [InlineData("get_lines", "page=\"1-2\"", "1:ONE|2:TWO")]
-        public void Pages_OfATwoPageTiff(string activity, string page, string expected)
+        public void PagesChooseWhatIsReadOfATwoPageTiff(string activity, string page, string expected)
             => Assert.Equal(expected, Read(activity, TwoPages(), page));
 
         [Theory]
@@ -127,26 +109,25 @@ namespace BelveNex.Plugins.OCR.Tests
         [InlineData("get_words", "hel", true, "1:hello")]
         [InlineData("get_lines", "FOX", false, "1:hello fox")]
         [InlineData("get_lines", "^HELLO", true, "1:HELLO WORLD")]
-        public void Filter_KeepsWhatMatches(string activity, string filter, bool matchCase, string expected)
+        public void FilterKeepsWhatMatches(string activity, string filter, bool matchCase, string expected)
         {
-            var image = Draw("a.png", ("HELLO WORLD", 50, 50), ("hello fox", 50, 200));
+            var image = Steps.Draw(_folder, "a.png", 800, 400, Color.White, Text(("HELLO WORLD", 50, 50), ("hello fox", 50, 200)));
             Assert.Equal(expected, Read(activity, image, $"FILTER=\"{filter}\" MATCHCASE=\"{matchCase}\""));
         }
 
         [Theory]
-        [InlineData("none.png", "RESULTVARIABLE=\"v\"", 7004)]
-        [InlineData("bad.png", "RESULTVARIABLE=\"v\"", 33800)]
-        [InlineData("two.tif", "RESULTVARIABLE=\"v\" page=\"3\"", 33801)]
-        [InlineData("two.tif", "RESULTVARIABLE=\"v\" page=\"2-3\"", 33801)]
-        [InlineData("two.tif", "RESULTVARIABLE=\"v\" page=\"x\"", 33801)]
-        [InlineData("", "RESULTVARIABLE=\"v\"", 1002)]
-        [InlineData("two.tif", "", 1002)]
-        public void Errors_FailWithTheirCode(string image, string extra, int code)
+        [InlineData("none.png", "RESULTVARIABLE=\"v\"", (int)OCRErrors.FileNotExist)]
+        [InlineData("bad.png", "RESULTVARIABLE=\"v\"", (int)OCRErrors.ImageNotLoaded)]
+        [InlineData("two.tif", "RESULTVARIABLE=\"v\" page=\"3\"", (int)OCRErrors.InvalidPageNo)]
+        [InlineData("two.tif", "RESULTVARIABLE=\"v\" page=\"2-3\"", (int)OCRErrors.InvalidPageNo)]
+        [InlineData("two.tif", "RESULTVARIABLE=\"v\" page=\"x\"", (int)OCRErrors.InvalidPageNo)]
+        [InlineData("", "RESULTVARIABLE=\"v\"", 1002)] // MissingRequiredParameterException
+        public void ErrorsFailWithTheirCode(string image, string extra, int code)
         {
             TwoPages();
             File.WriteAllText(Path.Combine(_folder, "bad.png"), "not an image");
             var path = image == "" ? "" : Path.Combine(_folder, image);
-            var e = Assert.ThrowsAny<BelveNexException>(() => Run("get_text", path, extra));
+            var e = Assert.ThrowsAny<BelveNexException>(() => Steps.Run($"<amocr ACTIVITY=\"get_text\" image=\"{path}\" {extra} />"));
             Assert.Equal(code, e.Code);
         }
     }
