@@ -124,8 +124,21 @@ namespace BelveNex.Plugins.OCR.Tests
                     for (var y = 0; y < 200; y++) bmp.SetPixel(x, y, Color.FromArgb(random.Next(256), random.Next(256), random.Next(256)));
                 bmp.Save(P("in.png"), ImageFormat.Png);
             }
-            Steps.Run($"<amimage ACTIVITY=\"resize\" SourceImage=\"{P("in.png")}\" DestinationImage=\"{P("out.png")}\" RESIZETYPE=\"file_size\" fileSize=\"20\" />");
+            File.Copy(P("in.png"), P("same.png"));
+            Steps.Draw(_folder, "fit.png", 200, 100, Color.White, Red(0, 0));
+            Action<string, string, string> resize = (source, output, more) => Steps.Run(
+                $"<amimage ACTIVITY=\"resize\" SourceImage=\"{P(source)}\" DestinationImage=\"{P(output)}\" RESIZETYPE=\"file_size\" {more} />");
+            resize("in.png", "out.png", "fileSize=\"20\"");
+            resize("same.png", "same.png", "fileSize=\"20\" OVERWRITE=\"yes\"");
+            resize("fit.png", "fit-out.png", "fileSize=\"1\"");
             Assert.InRange(new FileInfo(P("out.png")).Length, 10 * 1024, 20 * 1024);
+            // In place, the trials leave the source as it is: the same size as to another file.
+            using (var bmp = Read(P("out.png")))
+            using (var same = Read(P("same.png")))
+                Assert.Equal(bmp.Size, same.Size);
+            // An image that already fits keeps its size.
+            using (var bmp = Read(P("fit-out.png")))
+                Assert.Equal(new Size(200, 100), bmp.Size);
         }
 
         [Theory]

@@ -6,6 +6,7 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using BelveNex.Plugins.OCR.Actions;
 using BelveNex.Plugins.OCR.Binders.Image;
+using BelveNex.Plugins.OCR.Capture;
 using R = BelveNex.Resources.Plugins.OCR.R;
 
 namespace BelveNex.Plugins.OCR.Workflow
@@ -14,7 +15,6 @@ namespace BelveNex.Plugins.OCR.Workflow
     using SkewMeter = ImageClient.SkewMeter;
     using ConvolutionMatrix = ImageClient.ConvolutionMatrix;
     using ImageFormat = System.Drawing.Imaging.ImageFormat;
-    using ScreenCaptureClient = Capture.ScreenCaptureClient;
 
     /// <summary>
     /// The runtime of the Image action: does the work of a step's binder through ImageClient and ScreenCaptureClient.
