@@ -94,6 +94,13 @@ namespace BelveNex.Plugins.OCR.Tests
         public void DefaultsAndUnusedValuesAreLeftOutOnSave(Type activity, string step, string saved, string described) =>
             Check(activity, step, saved, described);
 
+        [Fact]
+        public void ANewFilterBinderSavesASharpenStepWithoutAStrength()
+        {
+            var binder = new Binders.Image.FilterBinder { SourceImage = "a", FilterType = Actions.FilterType.Sharpen, DestinationImage = "b" };
+            Assert.Equal(Params("<amimage SourceImage='a' FILTERTYPE='sharpen' DestinationImage='b' />"), Params(Steps.Save(binder, "amimage")));
+        }
+
         /// <summary>
         /// Loads the step into a new binder of the activity's BinderType, as a host does; its description must
         /// contain the described text, Save must write the saved parameters, and Load of that must save the same.

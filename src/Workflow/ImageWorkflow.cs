@@ -115,13 +115,19 @@ namespace BelveNex.Plugins.OCR.Workflow
                         // then halve the range of scales until it is narrow. The trials go to a temporary file, so the source stays as it is.
                         double low = 0, high = 2;
                         var trial = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + Path.GetExtension(output));
-                        for (var i = 0; i < 13 && low < 1; i++)
+                        try
                         {
-                            var scale = (low + high) / 2;
-                            ResizeTo(source, trial, Math.Max(1, (int)(size.Width * scale)), Math.Max(1, (int)(size.Height * scale)));
-                            if (new FileInfo(trial).Length <= diskSize * 1024L) low = scale; else high = scale;
+                            for (var i = 0; i < 13 && low < 1; i++)
+                            {
+                                var scale = (low + high) / 2;
+                                ResizeTo(source, trial, Math.Max(1, (int)(size.Width * scale)), Math.Max(1, (int)(size.Height * scale)));
+                                if (new FileInfo(trial).Length <= diskSize * 1024L) low = scale; else high = scale;
+                            }
                         }
-                        File.Delete(trial);
+                        finally
+                        {
+                            File.Delete(trial);
+                        }
                         ResizeTo(source, output, Math.Max(1, (int)(size.Width * low)), Math.Max(1, (int)(size.Height * low)));
                         break;
                 }
@@ -306,9 +312,7 @@ namespace BelveNex.Plugins.OCR.Workflow
                     return window;
                 default:
                     ScreenCaptureClient.CapturePrimaryScreen(file, format);
-                    // CapturePrimaryScreen copies the primary screen's size from the virtual screen's top-left corner.
-                    return new Rectangle(SystemInformation.VirtualScreen.X, SystemInformation.VirtualScreen.Y,
-                        Convert.ToInt32(ScreenCaptureClient.primaryScreenWidth), Convert.ToInt32(ScreenCaptureClient.primaryScreenHeight));
+                    return Screen.PrimaryScreen.Bounds;
             }
         }
 

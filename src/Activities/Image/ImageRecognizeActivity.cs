@@ -32,7 +32,7 @@ namespace BelveNex.Plugins.OCR.Activities.Image
                 ms_searchMethod = "Top left";
             }
             builder.Append(string.Format(R.ActivityImageReco, ms_searchMethod, binder.NeedleImage, binder.HaystackImage));
-            builder.AppendFormat(string.Format(R.ActivityImageRecoDataset, binder.Dataset));
+            builder.Append(string.Format(R.ActivityImageRecoDataset, binder.Dataset));
 		    builder.Append(GetFileOptionsVisualDescription(binder));
             builder.AppendFormat(binder.AttributesBinder.GetVisualDescription());
         }

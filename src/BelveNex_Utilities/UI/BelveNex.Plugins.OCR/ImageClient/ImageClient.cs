@@ -75,6 +75,8 @@ namespace BelveNex.Plugins.OCR.ImageClient
             Matrix mtrx = new Matrix();
             mtrx.Rotate(angle);
             RectangleF rct = path.GetBounds(mtrx);
+            path.Dispose();
+            mtrx.Dispose();
 
             //prepare the final image after rotation
             Bitmap newimage = new Bitmap(Convert.ToInt32(rct.Width), Convert.ToInt32(rct.Height), fmt);
@@ -124,6 +126,8 @@ namespace BelveNex.Plugins.OCR.ImageClient
             Matrix mtrx = new Matrix();
             mtrx.Rotate(angle);
             RectangleF rct = path.GetBounds(mtrx);
+            path.Dispose();
+            mtrx.Dispose();
 
             //prepare the final image after rotation
             Bitmap newimage = new Bitmap(Convert.ToInt32(rct.Width), Convert.ToInt32(rct.Height), fmt);
@@ -353,7 +357,9 @@ namespace BelveNex.Plugins.OCR.ImageClient
 
             // draw the text now
             resGraphic.DrawString(oic.OverlayString, font1, brush, x, y, strFormat);
-
+            font1.Dispose();
+            brush.Dispose();
+            strFormat.Dispose();
 
             resGraphic.Dispose();
             bitSmall.Dispose();
@@ -437,8 +443,8 @@ namespace BelveNex.Plugins.OCR.ImageClient
                 y = (mainImage.Height / 2) + oic.PadY;
 
             
-                x -= smallImage.Width / 2;
-                y -= smallImage.Height / 2;
+                x -= oic.Width / 2;
+                y -= oic.Height / 2;
                 w = oic.Width;
                 h = oic.Height;
             }
@@ -463,7 +469,7 @@ namespace BelveNex.Plugins.OCR.ImageClient
         public static System.Drawing.Imaging.ImageFormat GetImageFormat(string filename)
         {
             System.IO.FileInfo fi = new System.IO.FileInfo(filename);
-            string type = fi.Extension.Substring(1);
+            string type = fi.Extension.TrimStart('.');
 
             switch (type.ToUpper())
             {

@@ -39,6 +39,8 @@ namespace BelveNex.Plugins.OCR.Binders.Image
             // Initialize properties
             SourceImage = string.Empty;
             DestinationImage = string.Empty;
+            Sharp = "0";
+            Smooth = "0";
         }
 
         #region Bindable Properties

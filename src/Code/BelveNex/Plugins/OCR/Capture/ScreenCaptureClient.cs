@@ -21,25 +21,27 @@ namespace BelveNex.Plugins.OCR.Capture
         public static string Height = string.Empty;
         public static void CapturePrimaryScreen(string fileName, ImageFormat imageFormate)
         {
+            Rectangle primaryScreen = Screen.PrimaryScreen.Bounds;
             System.Drawing.Size paintSize = new System.Drawing.Size();
-            paintSize.Width = Convert.ToInt32(primaryScreenWidth);
-            paintSize.Height = Convert.ToInt32(primaryScreenHeight);
+            paintSize.Width = primaryScreen.Width;
+            paintSize.Height = primaryScreen.Height;
 
-            Bitmap screenshot = new Bitmap(Convert.ToInt32(primaryScreenWidth), Convert.ToInt32(primaryScreenHeight), PixelFormat.Format32bppArgb);
-
-            using (Graphics graph = Graphics.FromImage(screenshot))
-                graph.CopyFromScreen(SystemInformation.VirtualScreen.X, SystemInformation.VirtualScreen.Y, 0, 0, paintSize, CopyPixelOperation.SourceCopy);
-            screenshot.Save(fileName, imageFormate);
-            screenshot.Dispose();
+            using (Bitmap screenshot = new Bitmap(primaryScreen.Width, primaryScreen.Height, PixelFormat.Format32bppArgb))
+            {
+                using (Graphics graph = Graphics.FromImage(screenshot))
+                    graph.CopyFromScreen(primaryScreen.X, primaryScreen.Y, 0, 0, paintSize, CopyPixelOperation.SourceCopy);
+                screenshot.Save(fileName, imageFormate);
+            }
         }
 
         public static void CaptureVirtualScreen(string fileName, ImageFormat imageFormate)
         {
-            Bitmap screenshot = new Bitmap(SystemInformation.VirtualScreen.Width, SystemInformation.VirtualScreen.Height, PixelFormat.Format32bppArgb);
-            using (Graphics graph = Graphics.FromImage(screenshot))
-                graph.CopyFromScreen(SystemInformation.VirtualScreen.X, SystemInformation.VirtualScreen.Y, 0, 0, SystemInformation.VirtualScreen.Size, CopyPixelOperation.SourceCopy);
-            screenshot.Save(fileName, imageFormate);
-            screenshot.Dispose();
+            using (Bitmap screenshot = new Bitmap(SystemInformation.VirtualScreen.Width, SystemInformation.VirtualScreen.Height, PixelFormat.Format32bppArgb))
+            {
+                using (Graphics graph = Graphics.FromImage(screenshot))
+                    graph.CopyFromScreen(SystemInformation.VirtualScreen.X, SystemInformation.VirtualScreen.Y, 0, 0, SystemInformation.VirtualScreen.Size, CopyPixelOperation.SourceCopy);
+                screenshot.Save(fileName, imageFormate);
+            }
         }
 
         public static void CaptureSpecificDesktop(string fileName, ImageFormat imageFormate, int desktop)
@@ -56,18 +58,19 @@ namespace BelveNex.Plugins.OCR.Capture
                 paintSize.Width = Convert.ToInt32(selectedScreen.Width);
                 paintSize.Height = Convert.ToInt32(selectedScreen.Height);
 
-                Bitmap screenshot = new Bitmap(Convert.ToInt32(selectedScreen.Width), Convert.ToInt32(selectedScreen.Height), PixelFormat.Format32bppArgb);
-                using (Graphics graph = Graphics.FromImage(screenshot))
-                    graph.CopyFromScreen(Convert.ToInt32(selectedScreen.Left), Convert.ToInt32(selectedScreen.Top), 0, 0, paintSize, CopyPixelOperation.SourceCopy);
-                screenshot.Save(fileName, imageFormate);
-                screenshot.Dispose();
+                using (Bitmap screenshot = new Bitmap(Convert.ToInt32(selectedScreen.Width), Convert.ToInt32(selectedScreen.Height), PixelFormat.Format32bppArgb))
+                {
+                    using (Graphics graph = Graphics.FromImage(screenshot))
+                        graph.CopyFromScreen(Convert.ToInt32(selectedScreen.Left), Convert.ToInt32(selectedScreen.Top), 0, 0, paintSize, CopyPixelOperation.SourceCopy);
+                    screenshot.Save(fileName, imageFormate);
+                }
 
                 ScreenCaptureClient.Top = selectedScreen.Top.ToString();
                 ScreenCaptureClient.Left = selectedScreen.Left.ToString();
                 ScreenCaptureClient.Width = selectedScreen.Width.ToString();
                 ScreenCaptureClient.Height = selectedScreen.Height.ToString();
             }
-            catch (Exception)
+            catch (IndexOutOfRangeException)
             {
                 throw new ActivityException(Actions.ScreenCaptureError.DesktopNotFound, BelveNex.Resources.Plugins.OCR.R.ErrorDesktopNotExist);
             }
@@ -86,12 +89,13 @@ namespace BelveNex.Plugins.OCR.Capture
                 paintSize.Width = width;
                 paintSize.Height = height;
 
-                Bitmap screenshot = new Bitmap(Convert.ToInt32(width), Convert.ToInt32(height), PixelFormat.Format32bppArgb);
-                using (Graphics graph = Graphics.FromImage(screenshot))
-                    graph.CopyFromScreen(left, top, 0, 0, paintSize, CopyPixelOperation.SourceCopy);
+                using (Bitmap screenshot = new Bitmap(Convert.ToInt32(width), Convert.ToInt32(height), PixelFormat.Format32bppArgb))
+                {
+                    using (Graphics graph = Graphics.FromImage(screenshot))
+                        graph.CopyFromScreen(left, top, 0, 0, paintSize, CopyPixelOperation.SourceCopy);
 
-                screenshot.Save(fileName, imageFormate);
-                screenshot.Dispose();
+                    screenshot.Save(fileName, imageFormate);
+                }
             }
             catch (Exception)
             {

@@ -302,6 +302,7 @@ namespace BelveNex.Plugins.OCR.Core
             {
                 list.Add(GetInt(page));
             }
+            if (list.Count == 0) throw new ActivityException(OCRErrors.InvalidPageNo, BelveNex.Resources.Plugins.OCR.R.ErrorInvalidPageNo);
 
             return list;
         }
