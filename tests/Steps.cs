@@ -4,7 +4,6 @@ using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using BelveNex.Plugins;
 using BelveNex.Plugins.OCR.Actions;
 using BelveNex.Plugins.Utilities.BL;
 

@@ -1,8 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Drawing.Imaging;
-using BelveNex.Resources.Plugins.Common;
-using BelveNex.Resources.Plugins.OCR;
 using BelveNex.Plugins.OCR.Activities.Image;
 using BelveNex.Plugins.OCR.Workflow;
 using R = BelveNex.Resources.Plugins.OCR.R;

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 
-using BelveNex.Resources.Plugins.OCR;
-using BelveNex.Plugins;
 using BelveNex.Plugins.OCR.Workflow;
 using BelveNex.Plugins.OCR.Activities.OCR;
 

@@ -1,5 +1,3 @@
-using System;
-
 namespace BelveNex.Plugins.OCR.Actions
 {
     /// <summary>

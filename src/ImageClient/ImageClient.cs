@@ -4,8 +4,6 @@ using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
-using System.IO;
-using System.Linq;
 
 namespace BelveNex.Plugins.OCR.ImageClient
 {

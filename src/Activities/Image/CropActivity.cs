@@ -1,6 +1,4 @@
 using System.Text;
-using BelveNex.Resources.Plugins.Common;
-using BelveNex.Resources.Plugins.OCR;
 using BelveNex.Plugins.OCR.Binders.Image;
 using BelveNex.Plugins.OCR.Actions;
 using R = BelveNex.Resources.Plugins.OCR.R;

@@ -1,5 +1,3 @@
-using System;
-using BelveNex.Resources.Plugins.OCR;
 using BelveNex.Plugins.OCR.Actions;
 using BelveNex.Plugins.OCR.Binders.OCR;
 using R = BelveNex.Resources.Plugins.OCR.R;

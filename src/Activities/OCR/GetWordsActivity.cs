@@ -1,4 +1,3 @@
-using System;
 using BelveNex.Plugins.OCR.Actions;
 using BelveNex.Plugins.OCR.Binders.OCR;
 using R = BelveNex.Resources.Plugins.OCR.R;

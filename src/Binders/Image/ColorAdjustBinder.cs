@@ -1,7 +1,5 @@
-using System.Windows;
 using BelveNex.Plugins.OCR.Actions;
 using BelveNex.Plugins.Utilities.BL;
-using BelveNex.Plugins.OCR.Workflow;
 
 namespace BelveNex.Plugins.OCR.Binders.Image
 {

@@ -1,7 +1,5 @@
 using BelveNex.Plugins.Utilities;
 using BelveNex.Plugins.Utilities.BL;
-using BelveNex.Plugins.OCR.Workflow;
-using BelveNex.Plugins.OCR.Actions;
 
 namespace BelveNex.Plugins.OCR.Binders.Image
 {

@@ -1,5 +1,4 @@
 using BelveNex.Plugins.OCR.Actions;
-using System;
 
 namespace BelveNex.Plugins.OCR.Binders.Image
 {

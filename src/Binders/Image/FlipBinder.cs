@@ -1,6 +1,5 @@
 using BelveNex.Plugins.OCR.Actions;
 using BelveNex.Plugins.Utilities.BL;
-using BelveNex.Plugins;
 
 namespace BelveNex.Plugins.OCR.Binders.Image
 {

@@ -1,7 +1,5 @@
 using BelveNex.Plugins.OCR.Actions;
 using System;
-using System.Text;
-using System.Windows.Markup;
 
 namespace BelveNex.Plugins.OCR.Binders.Image
 {

@@ -1,5 +1,4 @@
 using BelveNex.Plugins.Utilities.BL;
-using BelveNex.Plugins;
 using BelveNex.Plugins.OCR.Actions;
 
 namespace BelveNex.Plugins.OCR.Binders.Image
