@@ -46,8 +46,7 @@ namespace BelveNex.Plugins.OCR.Capture
 
         public static void CaptureSpecificDesktop(string fileName, ImageFormat imageFormate, int desktop)
         {
-            int devices = -1;
-            devices = desktop;
+            int devices = desktop;
             try
             {
                 devices--;

@@ -174,7 +174,7 @@ namespace BelveNex.Plugins.OCR.ImageClient
 
         public static Bitmap Crop(Bitmap img, int xPosition, int yPosition, int width, int height)
         {
-            Bitmap orig = (Bitmap)img;
+            Bitmap orig = img;
             Bitmap bmp = (Bitmap)orig.Clone();
              if ((xPosition + width) > img.Width) width = img.Width - xPosition;
              if ((yPosition + height) > img.Height) height = img.Height - yPosition;
@@ -182,7 +182,7 @@ namespace BelveNex.Plugins.OCR.ImageClient
              img = bmp.Clone(rect, bmp.PixelFormat);
             orig.Dispose();
             bmp.Dispose();
-            return (Bitmap)img;
+            return img;
         }
 
         public static Bitmap MergeTwoImagesVertical(Image firstImage, Image secondImage)
@@ -501,8 +501,8 @@ namespace BelveNex.Plugins.OCR.ImageClient
             BelvenexColorMatrix cmx = new BelvenexColorMatrix();
 
             cmx.RotateHue(hue);
-            cmx.SetSaturation2(((float)sat) / 100.0f);
-            cmx.SetBrightness(((float)bright) / 100.0f);
+            cmx.SetSaturation2(sat / 100.0f);
+            cmx.SetBrightness(bright / 100.0f);
 
             att.SetColorMatrix(cmx.ToColorMatrix());
 

@@ -132,9 +132,7 @@ namespace BelveNex.Plugins.OCR.Binders.Image
         {
             get
             {
-                int signedInt = GenericBinder.GetInt(PTop, Top);
-
-                return signedInt;
+                return GenericBinder.GetInt(PTop, Top);
             }
         }
 
@@ -142,9 +140,7 @@ namespace BelveNex.Plugins.OCR.Binders.Image
         {
             get
             {
-                int signedInt = GenericBinder.GetInt(PLeft, Left);
-
-                return signedInt;
+                return GenericBinder.GetInt(PLeft, Left);
             }
         }
 
@@ -152,9 +148,7 @@ namespace BelveNex.Plugins.OCR.Binders.Image
         {
             get
             {
-                int signedInt = GenericBinder.GetInt(PWidth, Width);
-
-                return signedInt;
+                return GenericBinder.GetInt(PWidth, Width);
             }
         }
 
@@ -162,9 +156,7 @@ namespace BelveNex.Plugins.OCR.Binders.Image
         {
             get
             {
-                int signedInt = GenericBinder.GetInt(PHeight, Height);
-
-                return signedInt;
+                return GenericBinder.GetInt(PHeight, Height);
             }
         }
         #endregion

@@ -159,8 +159,7 @@ namespace BelveNex.Plugins.OCR.Binders.Image
         {
             get
             {
-                int signedInt = GenericBinder.GetInt(PSharp, Sharp);
-                return signedInt;
+                return GenericBinder.GetInt(PSharp, Sharp);
             }
         }
 
@@ -168,8 +167,7 @@ namespace BelveNex.Plugins.OCR.Binders.Image
         {
             get
             {
-                int signedInt = GenericBinder.GetInt(PSmooth, Smooth);
-                return signedInt;
+                return GenericBinder.GetInt(PSmooth, Smooth);
             }
         }
         #endregion

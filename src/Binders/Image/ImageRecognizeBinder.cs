@@ -107,8 +107,7 @@ namespace BelveNex.Plugins.OCR.Binders.Image
         {
             get
             {
-                int result = GenericBinder.GetInt("tolerance", ToleranceValue);
-                return result;
+                return GenericBinder.GetInt("tolerance", ToleranceValue);
             }
         }
 

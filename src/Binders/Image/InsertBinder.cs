@@ -247,8 +247,7 @@ namespace BelveNex.Plugins.OCR.Binders.Image
         {
             get
             {
-                int signedInt = GenericBinder.GetInt(PTop, Top);
-                return signedInt;
+                return GenericBinder.GetInt(PTop, Top);
             }
         }
 
@@ -256,9 +255,7 @@ namespace BelveNex.Plugins.OCR.Binders.Image
         {
             get
             {
-                int signedInt = GenericBinder.GetInt(PLeft, Left);
-
-                return signedInt;
+                return GenericBinder.GetInt(PLeft, Left);
             }
         }
 
@@ -266,9 +263,7 @@ namespace BelveNex.Plugins.OCR.Binders.Image
         {
             get
             {
-                int signedInt = GenericBinder.GetInt(PTopPad, TopPad);
-
-                return signedInt;
+                return GenericBinder.GetInt(PTopPad, TopPad);
             }
         }
 
@@ -276,9 +271,7 @@ namespace BelveNex.Plugins.OCR.Binders.Image
         {
             get
             {
-                int signedInt = GenericBinder.GetInt(PLeftPad, LeftPad);
-
-                return signedInt;
+                return GenericBinder.GetInt(PLeftPad, LeftPad);
             }
         }
 
@@ -286,9 +279,7 @@ namespace BelveNex.Plugins.OCR.Binders.Image
         {
             get
             {
-                int signedInt = GenericBinder.GetInt(PSize, Size);
-
-                return signedInt;
+                return GenericBinder.GetInt(PSize, Size);
             }
         }
 

@@ -108,8 +108,7 @@ namespace BelveNex.Plugins.OCR.Binders.Image
         {
             get
             {
-                var statusTypes = GenericBinder.GetInt(PCustomDegree, CustomDegree);
-                return statusTypes;
+                return GenericBinder.GetInt(PCustomDegree, CustomDegree);
             }
         }
         #endregion
