@@ -46,11 +46,11 @@ namespace BelveNex.Plugins.OCR.Capture
 
         public static void CaptureSpecificDesktop(string fileName, ImageFormat imageFormate, int desktop)
         {
-            int devices = desktop;
+            int screenIndex = desktop;
             try
             {
-                devices--;
-                Screen selectedDevice = Screen.AllScreens[devices];
+                screenIndex--;
+                Screen selectedDevice = Screen.AllScreens[screenIndex];
                 Rectangle selectedScreen = selectedDevice.WorkingArea;
 
                 System.Drawing.Size paintSize = new System.Drawing.Size();

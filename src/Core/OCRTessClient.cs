@@ -222,8 +222,8 @@ namespace BelveNex.Plugins.OCR.Core
 
             var language = string.Join("+", TessSupportedLanguages.Where(x => _configConstruct.Languages.Contains(x.Key)).Select(x => x.Value));
 
-            var buffer = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
-            var tessDataPath = Path.Combine(buffer, "Belvenex", "TessData");
+            var commonApplicationData = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
+            var tessDataPath = Path.Combine(commonApplicationData, "Belvenex", "TessData");
             var branch = "main";
             var tessData = "tessdata_best";
 

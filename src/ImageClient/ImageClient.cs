@@ -281,13 +281,13 @@ namespace BelveNex.Plugins.OCR.ImageClient
             }
 
             // load the main image which will be overlayed on 
-            Bitmap bitSmall = (Bitmap)Image.FromFile(oic.SourceImage);
+            Bitmap mainImage = (Bitmap)Image.FromFile(oic.SourceImage);
 
-            ImageManager.OrientImage(bitSmall);
+            ImageManager.OrientImage(mainImage);
 
             Color bkColor = Color.Transparent;
-            int w = bitSmall.Width;
-            int h = bitSmall.Height;
+            int w = mainImage.Width;
+            int h = mainImage.Height;
 
             PixelFormat fmt = PixelFormat.Undefined;
 
@@ -297,7 +297,7 @@ namespace BelveNex.Plugins.OCR.ImageClient
             }
             else
             {
-                fmt = bitSmall.PixelFormat;
+                fmt = mainImage.PixelFormat;
             }
 
             Bitmap res = new Bitmap(w, h, fmt);
@@ -307,7 +307,7 @@ namespace BelveNex.Plugins.OCR.ImageClient
             resGraphic.SmoothingMode = SmoothingMode.AntiAlias;
 
             // draw the image into 
-            resGraphic.DrawImage(bitSmall, new Rectangle(0, 0, res.Width, res.Height), 0, 0, res.Width, res.Height, GraphicsUnit.Pixel);
+            resGraphic.DrawImage(mainImage, new Rectangle(0, 0, res.Width, res.Height), 0, 0, res.Width, res.Height, GraphicsUnit.Pixel);
 
             Font font1 = new Font(oic.Font, oic.Size, fs);
 
@@ -322,23 +322,23 @@ namespace BelveNex.Plugins.OCR.ImageClient
             }
              if (oic.OverlayImagePosition == OverlayImagePosition.TopRight)
             {
-                x = bitSmall.Width - fontSize.Width - oic.PadX;
+                x = mainImage.Width - fontSize.Width - oic.PadX;
                 y = fontSize.Height + oic.PadY;
             }
               if (oic.OverlayImagePosition == OverlayImagePosition.BottomLeft)
             {
                 x = fontSize.Width + oic.PadX;
-                y = bitSmall.Height - fontSize.Height - oic.PadY;
+                y = mainImage.Height - fontSize.Height - oic.PadY;
             }
                if (oic.OverlayImagePosition == OverlayImagePosition.BottomRight)
             {
-                x = bitSmall.Width - fontSize.Width - oic.PadX;
-                y = bitSmall.Height - fontSize.Height - oic.PadY;
+                x = mainImage.Width - fontSize.Width - oic.PadX;
+                y = mainImage.Height - fontSize.Height - oic.PadY;
             }
                 if (oic.OverlayImagePosition == OverlayImagePosition.Center)
             {
-                x = (bitSmall.Width / 2) + oic.PadX;
-                y = (bitSmall.Height / 2) + oic.PadY;
+                x = (mainImage.Width / 2) + oic.PadX;
+                y = (mainImage.Height / 2) + oic.PadY;
             }
                 if (oic.OverlayImagePosition == OverlayImagePosition.Custom)
                 {
@@ -360,7 +360,7 @@ namespace BelveNex.Plugins.OCR.ImageClient
             strFormat.Dispose();
 
             resGraphic.Dispose();
-            bitSmall.Dispose();
+            mainImage.Dispose();
 
             return res;
         }

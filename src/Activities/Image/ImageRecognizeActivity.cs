@@ -22,16 +22,16 @@ namespace BelveNex.Plugins.OCR.Activities.Image
         {
             StringBuilder builder = args.Builder;
             ImageRecognizeBinder binder = (ImageRecognizeBinder)args.Binder;
-			string ms_searchMethod = string.Empty;
+			string searchMethod = string.Empty;
             if (binder.SearchBitmapPosition == SearchBitmapPosition.Center)
             {
-                ms_searchMethod = "Center";
+                searchMethod = "Center";
             }
             else
             {
-                ms_searchMethod = "Top left";
+                searchMethod = "Top left";
             }
-            builder.Append(string.Format(R.ActivityImageReco, ms_searchMethod, binder.NeedleImage, binder.HaystackImage));
+            builder.Append(string.Format(R.ActivityImageReco, searchMethod, binder.NeedleImage, binder.HaystackImage));
             builder.Append(string.Format(R.ActivityImageRecoDataset, binder.Dataset));
 		    builder.Append(GetFileOptionsVisualDescription(binder));
             builder.AppendFormat(binder.AttributesBinder.GetVisualDescription());

@@ -37,7 +37,7 @@ namespace BelveNex.Plugins.OCR.Activities.Image
 
             if (binder.MergeType == FlipType.Vertical)
             {
-                builder.Append(string.Format(R.ActivityVerticalImageHorizontal, binder.SourceImage, binder.SourceImage2, binder.DestinationImage));
+                builder.Append(string.Format(R.ActivityMergeImageVertical, binder.SourceImage, binder.SourceImage2, binder.DestinationImage));
             }
 
             builder.Append(GetFileOptionsVisualDescription(binder));
