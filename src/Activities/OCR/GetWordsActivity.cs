@@ -19,7 +19,7 @@ namespace BelveNex.Plugins.OCR.Activities.OCR
         {
             GetWordsBinder binder = args.Binder as GetWordsBinder;
             args.Builder.AppendFormat(R.ActivitySDOCRGetWords, binder.Image, binder.ResultDataset, binder.OcrEngineType);
-            if (!binder.Page.Equals("1") && !binder.AllPage)
+            if (!binder.Page.Equals(Parameters.Default_Page) && !binder.AllPage)
                 args.Builder.AppendFormat(R.ActivitySDOCRGetText_Page, binder.Page);
             if (!string.IsNullOrWhiteSpace(binder.Top))
             {

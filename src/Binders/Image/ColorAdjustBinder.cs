@@ -315,47 +315,47 @@ namespace BelveNex.Plugins.OCR.Binders.Image
             ColorAdjustType = p.GetEnum(PColorAdjustType, ColorAdjustType.Color);
             ColorModel = p.GetEnum(PColorModel, ColorModel.HSB);
 
-            Hue = p.GetString(PHue, "0");
-            Saturation = p.GetString(PSaturation, "100");
-            BrightnessHSB = p.GetString(PBrightnessHSB, "0");
-            RedHSB = p.GetString(PRedHSB, "0");
-            GreenHSB = p.GetString(PGreenHSB, "0");
-            BlueHSB = p.GetString(PBlueHSB, "0");
+            Hue = p.GetString(PHue, Parameters.Default_Hue);
+            Saturation = p.GetString(PSaturation, Parameters.Default_Saturation);
+            BrightnessHSB = p.GetString(PBrightnessHSB, Parameters.Default_Bri);
+            RedHSB = p.GetString(PRedHSB, Parameters.Default_Red);
+            GreenHSB = p.GetString(PGreenHSB, Parameters.Default_Green);
+            BlueHSB = p.GetString(PBlueHSB, Parameters.Default_Blue);
 
-            Red = p.GetString(PRed, "0");
-            Green = p.GetString(PGreen, "0");
-            Blue = p.GetString(PBlue, "0");
+            Red = p.GetString(PRed, Parameters.Default_Red);
+            Green = p.GetString(PGreen, Parameters.Default_Green);
+            Blue = p.GetString(PBlue, Parameters.Default_Blue);
 
-            Bright = p.GetString(PBright, "0");
+            Bright = p.GetString(PBright, Parameters.Default_Brightness);
 
-            Contrast = p.GetString(PContrast, "0");
+            Contrast = p.GetString(PContrast, Parameters.Default_Contrast);
 
             switch (ColorAdjustType)
             {
                 case ColorAdjustType.Color:
                     if (ColorModel == ColorModel.HSB)
                     {
-                        Hue = p.GetString(PHue, "0");
-                        Saturation = p.GetString(PSaturation, "100");
-                        BrightnessHSB = p.GetString(PBrightnessHSB, "0");
+                        Hue = p.GetString(PHue, Parameters.Default_Hue);
+                        Saturation = p.GetString(PSaturation, Parameters.Default_Saturation);
+                        BrightnessHSB = p.GetString(PBrightnessHSB, Parameters.Default_Bri);
                     }
                     if (ColorModel == ColorModel.RGB)
                     {
-                        RedHSB = p.GetString(PRedHSB, "0");
-                        GreenHSB = p.GetString(PGreenHSB, "0");
-                        BlueHSB = p.GetString(PBlueHSB, "0");
+                        RedHSB = p.GetString(PRedHSB, Parameters.Default_Red);
+                        GreenHSB = p.GetString(PGreenHSB, Parameters.Default_Green);
+                        BlueHSB = p.GetString(PBlueHSB, Parameters.Default_Blue);
                     }
                     break;
                 case ColorAdjustType.Gamma:
-                    Red = p.GetString(PRed, "0");
-                    Green = p.GetString(PGreen, "0");
-                    Blue = p.GetString(PBlue, "0");
+                    Red = p.GetString(PRed, Parameters.Default_Red);
+                    Green = p.GetString(PGreen, Parameters.Default_Green);
+                    Blue = p.GetString(PBlue, Parameters.Default_Blue);
                     break;
                 case ColorAdjustType.Contrast:
-                    Contrast = p.GetString(PContrast, "0");
+                    Contrast = p.GetString(PContrast, Parameters.Default_Contrast);
                     break;
                 case ColorAdjustType.Brightness:
-                    Bright = p.GetString(PBright, "0");
+                    Bright = p.GetString(PBright, Parameters.Default_Brightness);
                     break;
             }
 
@@ -376,27 +376,27 @@ namespace BelveNex.Plugins.OCR.Binders.Image
                     if (ColorModel != Default_ColorModel) p.Set(PColorModel, ColorModel);
                     if (ColorModel == ColorModel.HSB)
                     {
-                        if (!Hue.Equals("0")) p.Set(PHue, Hue);
-                        if (!Saturation.Equals("100")) p.Set(PSaturation, Saturation);
-                        if (!BrightnessHSB.Equals("0")) p.Set(PBrightnessHSB, BrightnessHSB);
+                        if (!Hue.Equals(Parameters.Default_Hue)) p.Set(PHue, Hue);
+                        if (!Saturation.Equals(Parameters.Default_Saturation)) p.Set(PSaturation, Saturation);
+                        if (!BrightnessHSB.Equals(Parameters.Default_Bri)) p.Set(PBrightnessHSB, BrightnessHSB);
                     }
                     if (ColorModel == ColorModel.RGB)
                     {
-                        if (!RedHSB.Equals("0")) p.Set(PRedHSB, RedHSB);
-                        if (!GreenHSB.Equals("0")) p.Set(PGreenHSB, GreenHSB);
-                        if (!BlueHSB.Equals("0")) p.Set(PBlueHSB, BlueHSB);
+                        if (!RedHSB.Equals(Parameters.Default_Red)) p.Set(PRedHSB, RedHSB);
+                        if (!GreenHSB.Equals(Parameters.Default_Green)) p.Set(PGreenHSB, GreenHSB);
+                        if (!BlueHSB.Equals(Parameters.Default_Blue)) p.Set(PBlueHSB, BlueHSB);
                     }
                     break;
                 case ColorAdjustType.Gamma:
-                    if (!Red.Equals("0")) p.Set(PRed, Red);
-                    if (!Green.Equals("0")) p.Set(PGreen, Green);
-                    if (!Blue.Equals("0")) p.Set(PBlue, Blue);
+                    if (!Red.Equals(Parameters.Default_Red)) p.Set(PRed, Red);
+                    if (!Green.Equals(Parameters.Default_Green)) p.Set(PGreen, Green);
+                    if (!Blue.Equals(Parameters.Default_Blue)) p.Set(PBlue, Blue);
                     break;
                 case ColorAdjustType.Brightness:
-                    if (!Bright.Equals("0")) p.Set(PBright, Bright);
+                    if (!Bright.Equals(Parameters.Default_Brightness)) p.Set(PBright, Bright);
                     break;
                 case ColorAdjustType.Contrast:
-                    if (!Contrast.Equals("0")) p.Set(PContrast, Contrast);
+                    if (!Contrast.Equals(Parameters.Default_Contrast)) p.Set(PContrast, Contrast);
                     break;
             }
 

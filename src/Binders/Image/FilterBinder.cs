@@ -38,8 +38,8 @@ namespace BelveNex.Plugins.OCR.Binders.Image
             // Initialize properties
             SourceImage = string.Empty;
             DestinationImage = string.Empty;
-            Sharp = "0";
-            Smooth = "0";
+            Sharp = Parameters.Default_Sharpen;
+            Smooth = Parameters.Default_Smooth;
         }
 
         #region Bindable Properties
@@ -177,8 +177,8 @@ namespace BelveNex.Plugins.OCR.Binders.Image
             base.Load(p, context);
             SourceImage = p.GetString(PSourceImage);
             FilterType = p.GetEnum(PFilterType, FilterType.GrayScale);
-            Sharp = p.GetString(PSharp, "0");
-            Smooth = p.GetString(PSmooth, "0");
+            Sharp = p.GetString(PSharp, Parameters.Default_Sharpen);
+            Smooth = p.GetString(PSmooth, Parameters.Default_Smooth);
 
             switch (FilterType)
             {
@@ -186,10 +186,10 @@ namespace BelveNex.Plugins.OCR.Binders.Image
                     InvertAlpha = p.GetBoolean(PInvertAlpha);
                     break;
                 case FilterType.Sharpen:
-                    Sharp = p.GetString(PSharp, "0");
+                    Sharp = p.GetString(PSharp, Parameters.Default_Sharpen);
                     break;
                 case FilterType.Smooth:
-                    Smooth = p.GetString(PSmooth, "0");
+                    Smooth = p.GetString(PSmooth, Parameters.Default_Smooth);
                     break;
             }
 
@@ -213,11 +213,11 @@ namespace BelveNex.Plugins.OCR.Binders.Image
                     p.Set(PInvertAlpha, InvertAlpha);
                     break;
                 case FilterType.Sharpen:
-                    if (!Sharp.Equals("0"))
+                    if (!Sharp.Equals(Parameters.Default_Sharpen))
                         p.Set(PSharp, Sharp);
                     break;
                 case FilterType.Smooth:
-                    if (!Smooth.Equals("0"))
+                    if (!Smooth.Equals(Parameters.Default_Smooth))
                         p.Set(PSmooth, Smooth);
 
                     break;

@@ -107,7 +107,7 @@ namespace BelveNex.Plugins.OCR.Binders.Image
         {
             get
             {
-                return GenericBinder.GetInt("tolerance", ToleranceValue);
+                return GenericBinder.GetInt(Parameters.PTolerance, ToleranceValue);
             }
         }
 
@@ -127,7 +127,7 @@ namespace BelveNex.Plugins.OCR.Binders.Image
             base.Load(p, context);
             HaystackImage = p.GetString(PHaystackImage);
             SearchBitmapPosition = p.GetEnum(PSearchBitmapPosition, SearchBitmapPosition.Center);
-            ToleranceValue = p.GetString("tolerance", "0");
+            ToleranceValue = p.GetString(Parameters.PTolerance, Parameters.Default_Tolerance);
             Dataset = p.GetString(PDataset);
             NeedleImage = p.GetString(PNeedleImage);
         }
@@ -140,8 +140,8 @@ namespace BelveNex.Plugins.OCR.Binders.Image
             {
                 p.Set(PSearchBitmapPosition, SearchBitmapPosition);
             }
-            if (!ToleranceValue.Equals("0"))
-                p.Set("tolerance", ToleranceValue);
+            if (!ToleranceValue.Equals(Parameters.Default_Tolerance))
+                p.Set(Parameters.PTolerance, ToleranceValue);
             p.Set(PDataset, Dataset);
             p.Set(PNeedleImage, NeedleImage);
         }
