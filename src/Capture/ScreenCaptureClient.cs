@@ -54,13 +54,13 @@ namespace BelveNex.Plugins.OCR.Capture
                 Rectangle selectedScreen = selectedDevice.WorkingArea;
 
                 System.Drawing.Size paintSize = new System.Drawing.Size();
-                paintSize.Width = Convert.ToInt32(selectedScreen.Width);
-                paintSize.Height = Convert.ToInt32(selectedScreen.Height);
+                paintSize.Width = selectedScreen.Width;
+                paintSize.Height = selectedScreen.Height;
 
-                using (Bitmap screenshot = new Bitmap(Convert.ToInt32(selectedScreen.Width), Convert.ToInt32(selectedScreen.Height), PixelFormat.Format32bppArgb))
+                using (Bitmap screenshot = new Bitmap(selectedScreen.Width, selectedScreen.Height, PixelFormat.Format32bppArgb))
                 {
                     using (Graphics graph = Graphics.FromImage(screenshot))
-                        graph.CopyFromScreen(Convert.ToInt32(selectedScreen.Left), Convert.ToInt32(selectedScreen.Top), 0, 0, paintSize, CopyPixelOperation.SourceCopy);
+                        graph.CopyFromScreen(selectedScreen.Left, selectedScreen.Top, 0, 0, paintSize, CopyPixelOperation.SourceCopy);
                     screenshot.Save(fileName, imageFormate);
                 }
 
@@ -88,7 +88,7 @@ namespace BelveNex.Plugins.OCR.Capture
                 paintSize.Width = width;
                 paintSize.Height = height;
 
-                using (Bitmap screenshot = new Bitmap(Convert.ToInt32(width), Convert.ToInt32(height), PixelFormat.Format32bppArgb))
+                using (Bitmap screenshot = new Bitmap(width, height, PixelFormat.Format32bppArgb))
                 {
                     using (Graphics graph = Graphics.FromImage(screenshot))
                         graph.CopyFromScreen(left, top, 0, 0, paintSize, CopyPixelOperation.SourceCopy);
